@@ -1,0 +1,6 @@
+/// <summary>
+/// Holds no members; nothing is routed through it.
+/// </summary>
+public class AdManager
+{
+}

@@ -1,0 +1,11 @@
+namespace Assets.SimpleAndroidNotifications {
+    /// <summary>
+    /// Holds a notification id with its string payload.
+    /// </summary>
+    public class NotificationCallback {
+
+        public int Id;
+        public string Data;
+
+    }
+}
