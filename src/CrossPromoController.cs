@@ -10,10 +10,10 @@ using UnityEngine.Networking;
 /// </summary>
 public class CrossPromoController : MonoBehaviour
 {
-    private string serverURLHttp = "http://promo-cdn.example/cross/android/";
-    private string serverURLHttps = "https://promo-cdn.example/cross/android/";
-    private string serverVideoURLHttp = "http://promo-cdn.example/cross/video/";
-    private string serverVideoURLHttps = "https://promo-cdn.example/cross/video/";
+    [SerializeField] private string serverURLHttp = "http://promo-cdn.example/cross/android/";
+    [SerializeField] private string serverURLHttps = "https://promo-cdn.example/cross/android/";
+    [SerializeField] private string serverVideoURLHttp = "http://promo-cdn.example/cross/video/";
+    [SerializeField] private string serverVideoURLHttps = "https://promo-cdn.example/cross/video/";
 
     [SerializeField] private string remoteGameFilename;
 

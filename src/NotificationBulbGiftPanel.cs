@@ -3,8 +3,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using GleyCrossPromotion;
-using GleyRateUs;
 using Unity.RemoteConfig;
 
 /// <summary>

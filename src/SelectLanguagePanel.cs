@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using System;
 using RotaryHeart.Lib.SerializableDictionary;
-using GleyCrossPromotion;
 
 /// <summary>
 /// A concrete non-generic subclass lets Unity serialize the language-to-button map.

@@ -28,7 +28,7 @@ public class WeeklyManager {
 		{Strings.Language.VN,new List<int>() {299,306,307,308,312,318,322,323,324,332,325,330,338}},
 		{Strings.Language.CNT,new List<int>() {299,306,307,308,312,318,322,323,324,332,325,330,338}},
 		{Strings.Language.CZ,new List<int>() {299,306,307,308,312,318,322,323,324,332,325,330,338}},
-		{Strings.Language.NL,new List<int>() {299,306,307,308,312,318,322,323,324,332,325,330,338}},
+		{Strings.Language.HI,new List<int>() {299,306,307,308,312,318,322,323,324,332,325,330,338}},
 	};
 	public static readonly List<Strings.Language> availableLanguages = new List<Strings.Language> {
 		Strings.Language.EN,Strings.Language.TR,Strings.Language.AR,Strings.Language.CNS,Strings.Language.DE,Strings.Language.ES,Strings.Language.FR,Strings.Language.IN,Strings.Language.IT,Strings.Language.JP,Strings.Language.KR,Strings.Language.MS,Strings.Language.PL,Strings.Language.PT,Strings.Language.RU,Strings.Language.TH,Strings.Language.VN,Strings.Language.CNT,Strings.Language.CZ

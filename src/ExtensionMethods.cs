@@ -1,0 +1,62 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Small helpers the scripts call on engine types.
+/// </summary>
+public static class ExtensionMethods
+{
+    /// <summary>
+    /// Runs the action after the given seconds, as a coroutine of the behaviour; the returned
+    /// Coroutine can be stopped before it runs.
+    /// </summary>
+    public static Coroutine WaitAndDo(this MonoBehaviour behaviour, float seconds, Action action)
+    {
+        return behaviour.StartCoroutine(WaitAndDoRoutine(seconds, action));
+    }
+
+    private static IEnumerator WaitAndDoRoutine(float seconds, Action action)
+    {
+        yield return new WaitForSeconds(seconds);
+        action();
+    }
+
+    /// <summary>
+    /// Hides this object and shows the replacement in its place.
+    /// </summary>
+    public static void ReplaceWith(this GameObject current, GameObject replacement)
+    {
+        current.SetActive(false);
+        replacement.SetActive(true);
+    }
+
+    /// <summary>
+    /// Plays the clip through the AudioManager; an unassigned clip plays nothing.
+    /// </summary>
+    public static void Play(this AudioClip clip, float volume = 1)
+    {
+        if (clip == null || AudioManager.instance == null) return;
+        AudioManager.instance.Play(clip, volume);
+    }
+
+    /// <summary>
+    /// Brings an angle into (-180, 180]: 270 gives -90.
+    /// </summary>
+    public static float ClampAngle_180(this float angle)
+    {
+        angle %= 360;
+        if (angle > 180) angle -= 360;
+        else if (angle <= -180) angle += 360;
+        return angle;
+    }
+
+    /// <summary>
+    /// Turns a screen point into the canvas's own coordinates, where its children's anchored
+    /// positions live.
+    /// </summary>
+    public static Vector2 ScreenToCanvasPoint(this Vector2 screenPoint, RectTransform canvas)
+    {
+        return canvas.InverseTransformPoint(screenPoint);
+    }
+}

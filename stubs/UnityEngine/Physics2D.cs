@@ -1,0 +1,163 @@
+// Stand-in for the Unity engine's 2D physics: collider world bounds come from position, scale, size/offset/
+// radius; each physics step moves bodies by velocity, gravity, forces and MovePosition, then sends
+// OnTriggerEnter2D/Stay2D/Exit2D for overlapping pairs with a trigger and OnCollisionEnter2D/Exit2D for
+// overlapping solid pairs with a Rigidbody2D. As in the engine, the messages reach disabled scripts too.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum ForceMode2D { Force, Impulse }
+
+    public static class Physics2D
+    {
+        public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+        static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+
+        static Physics2D()
+        {
+            EngineHost.PhysicsStep += Step;
+            EngineHost.ResetHooks += () => { touching.Clear(); gravity = new Vector2(0, -9.81f); };
+        }
+        internal static void Touch() { }
+
+        static void Step(float dt)
+        {
+            var all = EngineHost.AllGameObjects().Where(g => g.activeInHierarchy).ToList();
+            foreach (var rb in all.SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList()) rb.Step(dt);
+
+            var colliders = all.SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    var a = colliders[i]; var b = colliders[j];
+                    if (a.gameObject == b.gameObject) continue;
+                    bool trigger = a.isTrigger || b.isTrigger;
+                    if (!trigger && a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
+                    if (a.Overlaps(b)) now.Add((a, b));
+                }
+            foreach (var pair in now)
+                Notify(pair, touching.Contains(pair) ? "Stay" : "Enter");
+            foreach (var pair in touching.ToList())
+                if (!now.Contains(pair) && !pair.Item1.destroyed && !pair.Item2.destroyed) Notify(pair, "Exit");
+            touching.Clear();
+            touching.UnionWith(now);
+        }
+
+        static void Notify((Collider2D a, Collider2D b) pair, string phase)
+        {
+            bool trigger = pair.a.isTrigger || pair.b.isTrigger;
+            if (trigger)
+            {
+                SendTo(pair.a, "OnTrigger" + phase + "2D", pair.b);
+                SendTo(pair.b, "OnTrigger" + phase + "2D", pair.a);
+            }
+            else
+            {
+                SendTo(pair.a, "OnCollision" + phase + "2D", new Collision2D(pair.b, pair.a));
+                SendTo(pair.b, "OnCollision" + phase + "2D", new Collision2D(pair.a, pair.b));
+            }
+        }
+
+        static void SendTo(Collider2D self, string message, object arg)
+        {
+            if (self.destroyed) return;
+            var targets = new List<GameObject> { self.gameObject };
+            var rb = self.attachedRigidbody;
+            if (rb != null && rb.gameObject != self.gameObject) targets.Add(rb.gameObject);
+            foreach (var go in targets)
+                foreach (var mb in go.GetComponents<MonoBehaviour>())
+                    if (!mb.destroyed) EngineHost.Send(mb, message, new[] { arg });
+        }
+    }
+
+    public class Rigidbody2D : Component
+    {
+        Vector2? moveTarget;
+        Vector2 force;
+        public Vector2 velocity { get; set; }
+        public float angularVelocity { get; set; }
+        public RigidbodyType2D bodyType { get; set; }
+        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
+        public float gravityScale { get; set; } = 1;
+        public float mass { get; set; } = 1;
+        public bool simulated { get; set; } = true;
+        public Vector2 position { get => transform.position; set => transform.position = value; }
+        public float rotation { get => transform.eulerAngles.z; set => transform.eulerAngles = new Vector3(0, 0, value); }
+
+        internal override void OnAdded() => Physics2D.Touch();
+        public void MovePosition(Vector2 p) => moveTarget = p;
+        public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
+        {
+            if (mode == ForceMode2D.Impulse) velocity += f / mass; else force += f;
+        }
+
+        internal void Step(float dt)
+        {
+            if (!simulated || bodyType == RigidbodyType2D.Static) return;
+            if (bodyType == RigidbodyType2D.Dynamic)
+                velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
+            force = Vector2.zero;
+            var z = transform.position.z;
+            Vector2 p = moveTarget ?? (Vector2)transform.position + velocity * dt;
+            moveTarget = null;
+            transform.position = new Vector3(p.x, p.y, z);
+            if (angularVelocity != 0) transform.Rotate(0, 0, angularVelocity * dt);
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger { get; set; }
+        public Vector2 offset { get; set; }
+        public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
+        internal override void OnAdded() => Physics2D.Touch();
+        internal virtual Vector2 Extents => Vector2.zero;
+        Vector2 Center => transform.TransformPoint(offset);
+        Vector2 WorldExtents { get { var s = transform.lossyScale; return Vector2.Scale(Extents, new Vector2(Math.Abs(s.x), Math.Abs(s.y))); } }
+        public Bounds bounds => new Bounds(Center, WorldExtents * 2);
+        public bool OverlapPoint(Vector2 p) => bounds.Contains(p);
+
+        internal bool Overlaps(Collider2D o)
+        {
+            if (this is CircleCollider2D && o is CircleCollider2D)
+                return (Center - o.Center).magnitude <= WorldExtents.x + o.WorldExtents.x;
+            if (this is CircleCollider2D || o is CircleCollider2D)
+            {
+                var circle = this is CircleCollider2D ? this : o;
+                var box = circle == this ? o : this;
+                var b = box.bounds;
+                var c = circle.Center;
+                var closest = new Vector2(Mathf.Clamp(c.x, b.min.x, b.max.x), Mathf.Clamp(c.y, b.min.y, b.max.y));
+                return (c - closest).magnitude <= circle.WorldExtents.x;
+            }
+            return bounds.Intersects(o.bounds);
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = Vector2.one;
+        internal override Vector2 Extents => size / 2;
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius { get; set; } = 0.5f;
+        internal override Vector2 Extents => new Vector2(radius, radius);
+    }
+
+    public class Collision2D
+    {
+        internal Collision2D(Collider2D other, Collider2D self) { collider = other; otherCollider = self; }
+        public Collider2D collider { get; }
+        public Collider2D otherCollider { get; }
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        public Rigidbody2D rigidbody => collider.attachedRigidbody;
+        public Vector2 relativeVelocity => (rigidbody?.velocity ?? Vector2.zero) - (otherCollider.attachedRigidbody?.velocity ?? Vector2.zero);
+    }
+}
