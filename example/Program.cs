@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -23,6 +24,11 @@ public static class StartScreen
             SceneObjects.Make<AudioManager>();
             SceneObjects.Make<GameManager>(setup: gm =>
             {
+                foreach (Strings.Language lang in Enum.GetValues(typeof(Strings.Language)))
+                {
+                    gm.fontsBold[lang] = new TMP_FontAsset { name = lang + " Bold" };
+                    gm.fontsregular[lang] = new TMP_FontAsset { name = lang + " Regular" };
+                }
                 var promo = gm.Field<CrossPromoController>("crossPromoController");
                 string url = new Uri(Path.GetFullPath(promoFolder) + "/").AbsoluteUri;
                 promo.Set("remoteGameFilename", "crosspromo").Set("serverURLHttps", url).Set("serverURLHttp", url)

@@ -565,7 +565,7 @@ public class GameManager : MonoBehaviour
 
     public bool IsRewardedReady()
     {
-        return false;
+        return AdNetwork.IsRewardedReady();
     }
 
 
@@ -584,7 +584,8 @@ public class GameManager : MonoBehaviour
 
     public void ShowRewarded(RewardedType type)
     {
-
+        lastRewardedType = type;
+        AdNetwork.ShowRewarded(RewardedWatched);
     }
 
     public void ShowInterstital()

@@ -44,8 +44,9 @@ public class LevelsPanel : MonoBehaviour {
             pages.Add(page.gameObject);
         }
 
-        // Opens on the page of the last unlocked level, clamped to a valid page; 7/5 gives page 1.
-        int curPage = Mathf.Clamp((int)(GameManager.instance.lastUnlockedLevel / 5f), 0, pages.Count - 1);
+        // Opens on the page of the last unlocked level, clamped to a valid page; page p holds levels
+        // 5p+1 to 5p+5, so 7 and 10 give page 1.
+        int curPage = Mathf.Clamp((GameManager.instance.lastUnlockedLevel - 1) / 5, 0, pages.Count - 1);
         for (int i = 0; i < pages.Count; i++) {
             pages[i].SetActive(i == curPage);
         }

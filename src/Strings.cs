@@ -25,14 +25,13 @@ public static class Strings
     private static string CurLevelFileName => $"levels_{curLang.ToString().ToLower(CultureInfo.InvariantCulture)}.json";
 
     /// <summary>
-    /// The getter always returns CNS, so the stored value and the saved preference never change
-    /// what is read.
+    /// The language chosen in this run, else the saved preference, else CNS.
     /// </summary>
     public static Language curLang
     {
         get
         {
-            return Language.CNS;
+            return _curLang ?? (Language)PlayerPrefs.GetInt("lang", (int)Language.CNS);
         }
         set
         {
@@ -42,6 +41,7 @@ public static class Strings
             // depends on them.
             Init();
             GameManager.instance.InitLevelList();
+            LanguageChangedEvent?.Invoke();
         }
     }
     

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -18,6 +19,9 @@ public abstract class GameTest
     {
         EngineHost.Reset();
         WeeklyManager.currentLevel = -1;
+        NextLevelPanel.comingFromWeekly = NextLevelPanel.giveWeeklyRewarded = false;
+        typeof(Strings).GetField("_curLang", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Strings.Init();
         StartScreen.Register(PromoFolder);
         SceneManager.LoadScene("StartScreen");
         EngineHost.RunFrames(2);
