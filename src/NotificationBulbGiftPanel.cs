@@ -23,7 +23,7 @@ public class NotificationBulbGiftPanel : MonoBehaviour
         }
     }
     /// <summary>
-    /// Set true when a grant starts and reset in Start and Close.
+    /// Set true when the pop-up opens or a grant starts, and reset in Start and Close.
     /// </summary>
     public static bool isOpened = false;
     [SerializeField] private ParticleSystem particles;
@@ -210,6 +210,7 @@ public class NotificationBulbGiftPanel : MonoBehaviour
 
     public void Open()
     {
+        isOpened = true;
         box.gameObject.SetActive(true);
 
         // Stops any opening tween from an earlier grant before the halves are reset to the centre.
