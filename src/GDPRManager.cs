@@ -17,6 +17,11 @@ public class GDPRManager : MonoBehaviour
 {
     public GdprScript gdprCanvas;
 
+    /// <summary>
+    /// Where the country of the caller's IP is looked up.
+    /// </summary>
+    public static string countryLookupUrl = "http://ipinfo.io";
+
     void Start()
     {
         if (PlayerPrefs.GetInt("Gdpr_Control", 0) == 0)
@@ -99,7 +104,7 @@ public class GDPRManager : MonoBehaviour
     public async static Task<JToken> GetCountryInfoFromIp()
     {
         WebClient wc = new WebClient();
-        var result = await wc.DownloadStringTaskAsync("http://ipinfo.io");
+        var result = await wc.DownloadStringTaskAsync(countryLookupUrl);
 
         return JToken.Parse(result);
     }
