@@ -59,4 +59,12 @@ public static class ExtensionMethods
     {
         return canvas.InverseTransformPoint(screenPoint);
     }
+
+    /// <summary>
+    /// A copy of the color with the named channels replaced: color.Set(a: 0.5f).
+    /// </summary>
+    public static Color Set(this Color color, float? r = null, float? g = null, float? b = null, float? a = null)
+    {
+        return new Color(r ?? color.r, g ?? color.g, b ?? color.b, a ?? color.a);
+    }
 }

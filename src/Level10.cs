@@ -40,7 +40,7 @@ private Vector2 startPos = Vector2.zero;
             
             Destroy(ok.gameObject);
             // OnPointerUp gets no event data here, so it must accept null.
-            draggableItem.GetComponent<DraggableItem>().OnPointerUp(null);
+            draggableItem.GetComponent<DraggableItemV2>().OnPointerUp(null);
             ok = draggableItem;
         }
     }

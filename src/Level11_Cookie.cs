@@ -23,7 +23,7 @@ public class Level11_Cookie : MonoBehaviour
         if (collision.CompareTag("Player"))
         {
             // Disabling dragging keeps the cookie on the target once the win icon spawns.
-            GetComponent<DraggableItem>().enabled = false;
+            GetComponent<DraggableItemV2>().enabled = false;
             Object.Instantiate(correctIcon, lv11.transform.position, Quaternion.identity, lv11.transform).WinOnDestroyed();
         }
         else if (collision.CompareTag("Enemy"))
@@ -31,7 +31,7 @@ public class Level11_Cookie : MonoBehaviour
             AudioManager.instance.Play(telSound);
             base.transform.position = startPos;
             // Ends the current drag so the pointer no longer moves the cookie after the reset.
-            GetComponent<DraggableItem>().OnPointerUp(null);
+            GetComponent<DraggableItemV2>().OnPointerUp(null);
         }
     }
 

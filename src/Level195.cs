@@ -57,7 +57,7 @@ public class Level195 : MonoBehaviour
         // target and the level is won a second later.
         lion.OnTriggerEnter2d.AddListener((Collider2D coll) =>
         {
-            lion.GetComponent<DraggableItem>().enabled = false;
+            lion.GetComponent<DraggableItemV2>().enabled = false;
             lion.transform.position = coll.transform.position;
 
             AudioManager.instance.Play(snapSound);

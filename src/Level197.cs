@@ -30,9 +30,9 @@ public class Level197 : MonoBehaviour
             // once.
             if (asd) return;
             asd = true;
-            // Releases the drag explicitly before hiding the object so the DraggableItem is not
+            // Releases the drag explicitly before hiding the object so the DraggableItemV2 is not
             // left mid-drag.
-            kova.GetComponent<DraggableItem>().OnPointerUp(null);
+            kova.GetComponent<DraggableItemV2>().OnPointerUp(null);
             kova.enabled = false;
 
             kovaSound.Play();

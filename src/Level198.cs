@@ -14,7 +14,7 @@ public class Level198 : MonoBehaviour
     {
         cakar.OnTriggerEnter2d.AddListener((Collider2D coll) =>
         {
-            cakar.GetComponent<DraggableItem>().enabled = false;
+            cakar.GetComponent<DraggableItemV2>().enabled = false;
             cakar.GetComponent<Image>().sprite = cakarImg2;
             cakar.transform.position = coll.transform.position;
             AudioManager.instance.Play(snapSound);

@@ -45,7 +45,7 @@ public class Level199 : MonoBehaviour
 
                 foreach (Image item in kaps)
                 {
-                    item.GetComponent<DraggableItem>().enabled = true;
+                    item.GetComponent<DraggableItemV2>().enabled = true;
                     item.DOColor(new Color(1, 1, 1, 1), transitionDur);
                 }
 
@@ -65,8 +65,8 @@ public class Level199 : MonoBehaviour
                 foreach (Image item in kaps)
                 {
                     // Drops any jar being dragged before its dragging is switched off.
-                    item.GetComponent<DraggableItem>().OnPointerUp(null);
-                    item.GetComponent<DraggableItem>().enabled = false;
+                    item.GetComponent<DraggableItemV2>().OnPointerUp(null);
+                    item.GetComponent<DraggableItemV2>().enabled = false;
                     item.DOColor(new Color(1, 1, 1, 0), transitionDur);
                 }
 

@@ -20,7 +20,7 @@ public class Level203 : MonoBehaviour
         {
             GetComponent<AudioSource>().Stop();
             kid.GetComponent<AudioSource>().Play();
-            item.GetComponent<DraggableItem>().enabled = false;
+            item.GetComponent<DraggableItemV2>().enabled = false;
             // Snaps the item onto whatever it touched.
             item.transform.position = coll.transform.position;
             

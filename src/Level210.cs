@@ -32,7 +32,7 @@ public class Level210 : MonoBehaviour
         yele.OnTriggerEnter2d.AddListener(coll =>
         {
             AudioManager.PlaySnap();
-            yele.GetComponent<DraggableItem>().enabled = false;
+            yele.GetComponent<DraggableItemV2>().enabled = false;
             yele.transform.position = coll.transform.position;
             GetComponent<AudioSource>().Stop();
             AudioManager.instance.Play(slideSoudn);

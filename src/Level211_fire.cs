@@ -65,7 +65,7 @@ public class Level211_fire : MonoBehaviour
 
         if (timer >= timerMax)
         {
-            GetComponent<DraggableItem>().enabled = false;
+            GetComponent<DraggableItemV2>().enabled = false;
             // over stops all further checks, so the win fires only once.
             over = true;
             

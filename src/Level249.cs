@@ -21,7 +21,7 @@ public class Level249 : MonoBehaviour
 
     private void Start() {
         catStartPos = cat.GetComponent<RectTransform>().anchoredPosition;
-        DraggableItem catDI = cat.GetComponent<DraggableItem>();
+        DraggableItemV2 catDI = cat.GetComponent<DraggableItemV2>();
 
         btnJump.onClick.AddListener(() => {
             btnJump.interactable = false;

@@ -11,8 +11,8 @@ public class Level251 : MonoBehaviour
     public string finalValue = "0";
 
     public Button[] btns;
-    public DraggableItem five;
-    public DraggableItem minusFive;
+    public DraggableItemV2 five;
+    public DraggableItemV2 minusFive;
     private bool isFive, isMinusFive;
     private Vector2[] startPoses = new Vector2[2];
 

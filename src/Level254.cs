@@ -11,8 +11,8 @@ public class Level254 : MonoBehaviour
     public AudioClip happySound;
     public Image kid;
     public Sprite kidHappySprite;
-    public DraggableItem five;
-    public DraggableItem three;
+    public DraggableItemV2 five;
+    public DraggableItemV2 three;
 
     Vector2 fivePos = Vector2.zero;
     Vector2 threePos = Vector2.zero;

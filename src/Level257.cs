@@ -14,7 +14,7 @@ public class Level257 : MonoBehaviour
 
     void Start()
     {
-        tissue.GetComponent<DraggableItem>().DragStartedEvent.AddListener(() =>
+        tissue.GetComponent<DraggableItemV2>().DragStartedEvent.AddListener(() =>
         {
             // The sound plays only on the first drag, not on every pickup.
             if (isPlayed == false)

@@ -33,7 +33,7 @@ public class Level259 : MonoBehaviour
             if (DoesIntersect())
             {
                 // Freezes the target so it can't be dragged away while the arrow flies to it.
-                targetCollider.GetComponent<DraggableItem>().enabled = false;
+                targetCollider.GetComponent<DraggableItemV2>().enabled = false;
                 thrown.DOAnchorPos(aim.anchoredPosition - ((aim.anchoredPosition - thrown.anchoredPosition).normalized) * arrowWidth, arrowSpeed).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() => {
                     placeSound.Play();
                     this.WaitAndDo(1f, () => Instantiate(GameManager.instance.correctPrefab, transform).WinOnDestroyed());

@@ -14,7 +14,7 @@ public class Level262 : MonoBehaviour
     public Sprite wizDizzySprite;
     public Image dizzyFx;
     public Sprite dizzyFxEmptySprite;
-    public DraggableItem star;
+    public DraggableItemV2 star;
     public Transform startMinPos;
     public GameObject starSwiped;
 
@@ -22,7 +22,7 @@ public class Level262 : MonoBehaviour
     public Image horseHappyEye;
     public Image backWing;
     public Image frontWing;
-    public DraggableItem dal;
+    public DraggableItemV2 dal;
     Vector2 dalPos = Vector2.zero;
 
     void Start()
@@ -49,7 +49,7 @@ public class Level262 : MonoBehaviour
             this.WaitAndDo(1.5f, () => Instantiate(GameManager.instance.correctPrefab, transform).WinOnDestroyed());
         });
 
-        hammer.GetComponent<DraggableItem>().DragStartedEvent.AddListener(() =>
+        hammer.GetComponent<DraggableItemV2>().DragStartedEvent.AddListener(() =>
         {
             // Brings the hammer to the top of its siblings so it draws over the scene while
             // dragged.

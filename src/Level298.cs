@@ -32,7 +32,7 @@ public class Level298 : MonoBehaviour
 
         // On release with either eye still closed the button snaps back, so both lids must be open
         // at once to win.
-        eyeBtnLeft.GetComponent<DraggableItem>().DragEndedEvent.AddListener(
+        eyeBtnLeft.GetComponent<DraggableItemV2>().DragEndedEvent.AddListener(
             () =>
             {
                 // Guards against a second win, since LateUpdate can also finish the level.
@@ -63,7 +63,7 @@ public class Level298 : MonoBehaviour
                 }
             });
 
-        eyeBtnR.GetComponent<DraggableItem>().DragEndedEvent.AddListener(
+        eyeBtnR.GetComponent<DraggableItemV2>().DragEndedEvent.AddListener(
             () =>
             {
                 if (over)

@@ -16,7 +16,7 @@ public class Level299 : MonoBehaviour
     public float rabbitSpeed;
     public Rigidbody2D rabbit;
 
-    public DraggableItem carrot;
+    public DraggableItemV2 carrot;
     void Start()
     {
         // Registered once, so the chase and hop loop start only on the first drag.

@@ -9,7 +9,7 @@ public class Level2_Mesale : MonoBehaviour
     void Start()
     {
         // Starting to drag the torch removes its holder once; later drags find it null.
-        GetComponent<DraggableItem>().DragStartedEvent.AddListener(() => {
+        GetComponent<DraggableItemV2>().DragStartedEvent.AddListener(() => {
             if (mesaleTutan != null)
             {
                 Destroy(mesaleTutan);

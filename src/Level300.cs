@@ -44,11 +44,11 @@ public class Level300 : MonoBehaviour
                     {
                         // Dragging and triggers stay off during the return tween so the item
                         // cannot re-hit the face mid-flight.
-                        item.GetComponent<DraggableItem>().Disable();
+                        item.GetComponent<DraggableItemV2>().Disable();
                         item.GetComponent<TriggerEmitter>().enabled = false;
                         item.DOAnchorPos(poses[item], 1f).OnComplete(() =>
                         {
-                            item.GetComponent<DraggableItem>().Enable();
+                            item.GetComponent<DraggableItemV2>().Enable();
                             item.GetComponent<TriggerEmitter>().enabled = true;
                         });
                         // Completing the previous shake first returns the face to its rest pose
@@ -71,7 +71,7 @@ public class Level300 : MonoBehaviour
                         if (count == 7)
                         {
 
-                            tray.GetComponent<DraggableItem>().Disable();
+                            tray.GetComponent<DraggableItemV2>().Disable();
                             tray.GetComponent<TriggerEmitter>().enabled = false;
                             DOTween.Kill(face, true);
                             face.sprite = faceHappy;
@@ -87,11 +87,11 @@ public class Level300 : MonoBehaviour
                         }
                         else
                         {
-                            tray.GetComponent<DraggableItem>().Disable();
+                            tray.GetComponent<DraggableItemV2>().Disable();
                             tray.GetComponent<TriggerEmitter>().enabled = false;
                             tray.DOAnchorPos(poses[tray], 1f).OnComplete(() =>
                             {
-                                tray.GetComponent<DraggableItem>().Enable();
+                                tray.GetComponent<DraggableItemV2>().Enable();
                                 tray.GetComponent<TriggerEmitter>().enabled = true;
                             });
                             DOTween.Kill(face, true);

@@ -33,7 +33,7 @@ public class Level307 : MonoBehaviour
             if (coll.name == "catTrig")
             {
                 cat.gameObject.SetActive(false);
-                cat.GetComponent<DraggableItem>().Disable();
+                cat.GetComponent<DraggableItemV2>().Disable();
                 cat.enabled = false;
 
                 AudioManager.PlaySnap();
@@ -65,13 +65,13 @@ public class Level307 : MonoBehaviour
            if (coll.collider.name == "cloud1" && canCloudTouch)
            {
                canCloudTouch = false;
-               cloud.GetComponent<DraggableItem>().Disable();
+               cloud.GetComponent<DraggableItemV2>().Disable();
                // The cloud slides to x = -150 over 1 second and is draggable again only once it
                // arrives.
                cloud.GetComponent<RectTransform>().DOAnchorPosX(-150, 1f).OnComplete(() =>
                {
                    canCloudTouch = true;
-                   cloud.GetComponent<DraggableItem>().Enable();
+                   cloud.GetComponent<DraggableItemV2>().Enable();
                });
                if (isCannonOpen)
                {

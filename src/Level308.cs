@@ -27,7 +27,7 @@ public class Level308 : MonoBehaviour
         {
             bardak.onPress.AddListener(() =>
             {
-                masa.GetComponent<DraggableItem>().Disable();
+                masa.GetComponent<DraggableItemV2>().Disable();
 
                 count++;
                 // Before buruned, the first tap locks every cup until the wrong-answer effect
@@ -87,7 +87,7 @@ public class Level308 : MonoBehaviour
         {
             item.interactable = false;
         }
-        masa.GetComponent<DraggableItem>().Disable();
+        masa.GetComponent<DraggableItemV2>().Disable();
         masa.anchoredPosition = new Vector2(0, masa.anchoredPosition.y);
         anim.enabled = true;
         anim.Play("anim", -1, 0);
@@ -102,7 +102,7 @@ public class Level308 : MonoBehaviour
         {
             item.interactable = true;
         }
-        masa.GetComponent<DraggableItem>().Enable();
+        masa.GetComponent<DraggableItemV2>().Enable();
     }
     void Update()
     {
@@ -114,7 +114,7 @@ public class Level308 : MonoBehaviour
             {
                 item.interactable = false;
             }
-            masa.GetComponent<DraggableItem>().Disable();
+            masa.GetComponent<DraggableItemV2>().Disable();
             over = true;
             GameManager.WinGame(transform);
         }

@@ -7,7 +7,7 @@ using UnityEngine;
 public class Level30_truck : MonoBehaviour
 {
 
-    DraggableItem DraggableItem;
+    DraggableItemV2 DraggableItemV2;
 
     float scaleMin = 0.4f;
     float scaleMax = 1.5f;
@@ -16,7 +16,7 @@ public class Level30_truck : MonoBehaviour
     Vector3 initialScale;
     void Start()
     {
-        DraggableItem = GetComponent<DraggableItem>();
+        DraggableItemV2 = GetComponent<DraggableItemV2>();
 
     }
 
@@ -33,7 +33,7 @@ public class Level30_truck : MonoBehaviour
     void Update()
     {
         // Pinching counts only while this item is dragged and exactly two fingers are down.
-        if (DraggableItem.dragging && Input.touches.Length == 2)
+        if (DraggableItemV2.dragging && Input.touches.Length == 2)
         {
             Touch touchZero = Input.touches[0];
             Touch touchOne = Input.touches[1];

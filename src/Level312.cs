@@ -53,7 +53,7 @@ public class Level312 : MonoBehaviour
                 bg.DOColor(new Color(1,1,1,0),transitionDur);
                 foreach (var k in kaps)
                 {
-                    k.GetComponent<DraggableItem>().enabled = true;
+                    k.GetComponent<DraggableItemV2>().enabled = true;
                     k.DOColor(new Color(1,1,1,1),transitionDur);
                 }
                 foreach (var inner in ghostInners)
@@ -71,8 +71,8 @@ public class Level312 : MonoBehaviour
                 {
                     // Forces the release of any jar being dragged before dragging is disabled, so
                     // none stays stuck to the pointer.
-                    k.GetComponent<DraggableItem>().OnPointerUp(null);
-                    k.GetComponent<DraggableItem>().enabled = false;
+                    k.GetComponent<DraggableItemV2>().OnPointerUp(null);
+                    k.GetComponent<DraggableItemV2>().enabled = false;
                     k.DOColor(new Color(1,1,1,0),transitionDur);
                 }
                 foreach (var inner in ghostInners)

@@ -11,7 +11,7 @@ public class Level325 : MonoBehaviour
     public GameObject[] face1;
     public GameObject[] face2;
     public Rigidbody2D[] boxes;
-    public DraggableItem[] boxesDI;
+    public DraggableItemV2[] boxesDI;
     
     public Collider2D[] boxesC;
     public int count;
@@ -27,13 +27,13 @@ public class Level325 : MonoBehaviour
         });
         // A separate relative yoyo bobs it 50 units up and down on top of that.
         band.DOAnchorPosY(50f, 1f).SetLoops(-1, LoopType.Yoyo).SetRelative(true);
-        boxesDI = new DraggableItem[boxes.Length];
+        boxesDI = new DraggableItemV2[boxes.Length];
         boxesC = new Collider2D[boxes.Length];
         for (int i = 0; i < boxes.Length; i++)
         {
             var curI = i;
             var box = boxes[curI];
-            boxesDI[curI] = box.GetComponent<DraggableItem>();
+            boxesDI[curI] = box.GetComponent<DraggableItemV2>();
             boxesC[curI] = box.GetComponent<Collider2D>();
             var boxRT = box.GetComponent<RectTransform>();
             // A box turns dynamic only on its first drag, so untouched boxes do not fall.

@@ -18,7 +18,7 @@ public class Level32_new_cloud : MonoBehaviour
             ciglikSource.clip = gulmeClip;
             ciglikSource.loop = false;
             GetComponent<BoxCollider2D>().enabled = false;
-            GetComponent<DraggableItem>().enabled = false;
+            GetComponent<DraggableItemV2>().enabled = false;
             anim.Play("anim");
             // The 1.3 s delay lets the cloud animation play before the laugh clip and the correct
             // marker.

@@ -11,7 +11,7 @@ public class Level334 : MonoBehaviour
     public float sickSpeed = 100f;
     float doorMinDist = 50f;
     RectTransform sickRT;
-    DraggableItem sickDI;
+    DraggableItemV2 sickDI;
     Vector2 doorStartPos, sickStartPos;
     bool isDoorRemoved, over, firstTouch;
     void Start()
@@ -19,7 +19,7 @@ public class Level334 : MonoBehaviour
         doorStartPos = door.rectTransform.anchoredPosition;
         sickRT = sick.GetComponent<RectTransform>();
         sickStartPos = sickRT.anchoredPosition;
-        sickDI = sick.GetComponent<DraggableItem>();
+        sickDI = sick.GetComponent<DraggableItemV2>();
         // The first trigger contact is skipped; after that, any contact closes the door and hides
         // the visitor.
         sick.OnTriggerEnter2d.AddListener((Collider2D coll) =>
@@ -30,7 +30,7 @@ public class Level334 : MonoBehaviour
             sickDI.Disable();
             AudioManager.PlaySnap();
             sick.gameObject.SetActive(false);
-            door.GetComponent<DraggableItem>().Enable();
+            door.GetComponent<DraggableItemV2>().Enable();
             door.sprite = doorCloseSprite;
             // After two seconds the level is won only if the door has been dragged more than
             // doorMinDist from its start.
@@ -44,7 +44,7 @@ public class Level334 : MonoBehaviour
                 {
                     // Otherwise the round restarts: door reopened and locked, visitor back at its
                     // start and draggable.
-                    door.GetComponent<DraggableItem>().Disable();
+                    door.GetComponent<DraggableItemV2>().Disable();
                     door.sprite = doorOpenSprite;
                     sickRT.anchoredPosition = sickStartPos;
                     sickDI.Enable();

@@ -43,7 +43,7 @@ public class Level335 : MonoBehaviour
                 // many are dead in order.
                 if (count != 1)
                 {
-                    antidote.GetComponent<DraggableItem>().Disable();
+                    antidote.GetComponent<DraggableItemV2>().Disable();
                     // Wrong order: the antidote is locked, drawn into the virus and shrunk to
                     // zero, then the wrong marker is shown and Res resets the level once it is
                     // gone.
@@ -66,7 +66,7 @@ public class Level335 : MonoBehaviour
             {
                 if (count != 2)
                 {
-                    antidote.GetComponent<DraggableItem>().Disable();
+                    antidote.GetComponent<DraggableItemV2>().Disable();
                     antidote.transform.DOMove(coll.transform.position, 1);
                     antidote.transform.DOScale(0, 1)
                         .OnComplete(() =>
@@ -85,7 +85,7 @@ public class Level335 : MonoBehaviour
             {
                 if (count != 3)
                 {
-                    antidote.GetComponent<DraggableItem>().Disable();
+                    antidote.GetComponent<DraggableItemV2>().Disable();
                     antidote.transform.DOMove(coll.transform.position, 1);
                     antidote.transform.DOScale(0, 1)
                         .OnComplete(() =>
@@ -115,7 +115,7 @@ public class Level335 : MonoBehaviour
     void Res()
     {
         antidote.transform.localScale = Vector3.one * 0.4f;
-        antidote.GetComponent<DraggableItem>().Enable();
+        antidote.GetComponent<DraggableItemV2>().Enable();
         antidote.GetComponent<RectTransform>().anchoredPosition = antidotePos;
         for (int i = 0; i < dead.Length; i++)
         {

@@ -120,7 +120,7 @@ public class Level336 : MonoBehaviour
     {
         // Guards against repeated failures while the wrong effect plays.
         if(resetted) return;
-        guy.GetComponent<DraggableItem>().Disable();
+        guy.GetComponent<DraggableItemV2>().Disable();
         // Must run before the reload so that no pending fall completes and wins or fails again.
         DOTween.Kill(this);
         resetted = true;

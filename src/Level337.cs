@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Level337 : MonoBehaviour
 {
-    public DraggableItem[] stones;
+    public DraggableItemV2[] stones;
     public float minDist = 100;
     public AudioClip enterAudio;
     public RectTransform[] humans;

@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public class Level338 : MonoBehaviour
 {
     public List<RectTransform> items;
-    public DraggableItem burger;
+    public DraggableItemV2 burger;
     public RectTransform burgerRT;
     public Image boy;
     public Sprite[] boySprites;

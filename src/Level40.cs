@@ -36,7 +36,7 @@ public class Level40 : MonoBehaviour
         }
     }
 
-    public DraggableItem[] items;
+    public DraggableItemV2[] items;
 
     public Vector2[] itemsStartPoses;
 

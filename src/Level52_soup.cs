@@ -22,8 +22,8 @@ public class Level52_soup : MonoBehaviour {
         RectTransform rt = GetComponent<RectTransform>();
         Vector2 startPos = rt.anchoredPosition;
         // Killing the return tween lets the drag move the soup without being pulled back.
-        GetComponent<DraggableItem>().DragStartedEvent.AddListener(() => { DOTween.Kill(rt); });
-        GetComponent<DraggableItem>().DragEndedEvent.AddListener(() => {
+        GetComponent<DraggableItemV2>().DragStartedEvent.AddListener(() => { DOTween.Kill(rt); });
+        GetComponent<DraggableItemV2>().DragEndedEvent.AddListener(() => {
             // The tween is tagged with the RectTransform so the kill on drag start finds it.
             rt.DOAnchorPos(startPos, .5f).SetId(rt);
         });
@@ -53,7 +53,7 @@ public class Level52_soup : MonoBehaviour {
             over = true;
             timmy.sprite = smiling;
             // Ends the drag so the soup returns to its start position.
-            GetComponent<DraggableItem>().OnPointerUp(null);
+            GetComponent<DraggableItemV2>().OnPointerUp(null);
             this.WaitAndDo(1, () => {
                 Instantiate(GameManager.instance.correctPrefab, transform.parent, false).WinOnDestroyed();
             });

@@ -8,7 +8,7 @@ public class Level52_tuz : MonoBehaviour {
     public GameObject shadow;
 
     private void Start() {
-        GetComponent<DraggableItem>().DragStartedEvent.AddListener(() => {
+        GetComponent<DraggableItemV2>().DragStartedEvent.AddListener(() => {
             // The shadow is hidden once the item is picked up.
             shadow.SetActive(false);
         });

@@ -36,7 +36,7 @@ public class Level76 : MonoBehaviour
             {
                 minus.gameObject.SetActive(true);
                 minus.transform.position = minusStartPos;
-                minus.GetComponent<DraggableItem>().OnPointerUp(null);
+                minus.GetComponent<DraggableItemV2>().OnPointerUp(null);
                 isSnapped = false;
             }
         });

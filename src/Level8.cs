@@ -13,7 +13,7 @@ public class Level8 : MonoBehaviour
     /// </summary>
     public static Level8 instance;
 
-    public DraggableItem kulak, burun, goz;
+    public DraggableItemV2 kulak, burun, goz;
     private bool kulakSnapped, burunSnapped, gozSnapped;
 
     private void Awake()

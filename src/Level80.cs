@@ -63,7 +63,7 @@ public class Level80 : MonoBehaviour
         {
             over = true;
             can.sprite = can1;
-            can.GetComponent<DraggableItem>().enabled = cat.GetComponent<DraggableItem>().enabled = false;
+            can.GetComponent<DraggableItemV2>().enabled = cat.GetComponent<DraggableItemV2>().enabled = false;
             mouse.gameObject.SetActive(true);
             kediAudioSource.Stop();
             mouse.DOMove(catMouth.position, 1f).OnComplete(() => {

@@ -22,7 +22,7 @@ public class Level86 : MonoBehaviour
         }
 
         guyStartPos = guy.transform.position;
-        var guyDrag = guy.GetComponent<DraggableItem>();
+        var guyDrag = guy.GetComponent<DraggableItemV2>();
         guyDrag.DragStartedEvent.AddListener(() =>
         {
             dragging = true;

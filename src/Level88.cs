@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class Level88 : MonoBehaviour
 {
     public Button btn;
-    public DraggableItem zero;
+    public DraggableItemV2 zero;
     int clicksLeft = 100;
     
     // Start is called before the first frame update

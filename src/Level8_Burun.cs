@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class Level8_Burun : MonoBehaviour
 {
     Transform sprite, snapped;
-    DraggableItem draggable;
+    DraggableItemV2 draggable;
 
     /// <summary>
     /// Child 0 is the visual. While the piece is snapped, the visual sits on the slot and the root
@@ -14,7 +14,7 @@ public class Level8_Burun : MonoBehaviour
     private void Awake()
     {
         sprite = transform.GetChild(0);
-        draggable = GetComponent<DraggableItem>();
+        draggable = GetComponent<DraggableItemV2>();
         draggable.DragEndedEvent.AddListener(() => {
             // When a drag ends while snapped, the root moves onto the visual and the child is
             // zeroed, so the piece rests on the slot.

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class Level8_Goz : MonoBehaviour
 {
     Transform sprite, snapped;
-    DraggableItem draggable;
+    DraggableItemV2 draggable;
 
     /// <summary>
     /// Child 0 is the visual. While snapped it follows the slot in LateUpdate, and the root stays
@@ -14,7 +14,7 @@ public class Level8_Goz : MonoBehaviour
     private void Awake()
     {
         sprite = transform.GetChild(0);
-        draggable = GetComponent<DraggableItem>();
+        draggable = GetComponent<DraggableItemV2>();
         draggable.DragEndedEvent.AddListener(() => {
             // When a drag ends while snapped, the root jumps to the visual's spot and the child is
             // zeroed, so the piece sits on the slot.

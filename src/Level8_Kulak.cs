@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class Level8_Kulak : MonoBehaviour
 {
     Transform sprite, snapped;
-    DraggableItem draggable;
+    DraggableItemV2 draggable;
 
     /// <summary>
     /// Child 0 is the visual. While snapped it is held on the slot, and the root stays at the drag
@@ -14,7 +14,7 @@ public class Level8_Kulak : MonoBehaviour
     private void Awake()
     {
         sprite = transform.GetChild(0);
-        draggable = GetComponent<DraggableItem>();
+        draggable = GetComponent<DraggableItemV2>();
         draggable.DragEndedEvent.AddListener(() => {
             // When a drag ends while snapped, the root is moved to the visual and the child is
             // reset, so the piece settles on the slot.

@@ -15,10 +15,10 @@ public class Level96 : MonoBehaviour {
     int count;
     void Start() {
         cow1.OnTriggerEnter2d.AddListener(coll => {
-            cow1.GetComponent<DraggableItem>().enabled = false;
+            cow1.GetComponent<DraggableItemV2>().enabled = false;
             // Both draggables are switched off so a second trigger cannot replay the heart
             // sequence.
-            coll.GetComponent<DraggableItem>().enabled = false;
+            coll.GetComponent<DraggableItemV2>().enabled = false;
             GetComponent<AudioSource>().Play();
             heart.DOScale(1f, 1f).SetEase(Ease.OutBack).OnComplete(() => {
                 foreach (var curKid in kids) {

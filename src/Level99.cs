@@ -47,13 +47,13 @@ public class Level99 : MonoBehaviour {
                 mum1.GetComponent<Image>().sprite = mumYanan;
                 // A candle becomes draggable only once lit, so it can then carry the flame to
                 // another one.
-                mum1.GetComponent<DraggableItem>().enabled = true;
+                mum1.GetComponent<DraggableItemV2>().enabled = true;
 
                 isMum1On = true;
                 count++;
             } else if (coll.CompareTag("Enemy") && !isMum1On) {
                 mum1.GetComponent<Image>().sprite = mumYanan;
-                mum1.GetComponent<DraggableItem>().enabled = true;
+                mum1.GetComponent<DraggableItemV2>().enabled = true;
                 isMum1On = true;
                 count++;
 
@@ -63,11 +63,11 @@ public class Level99 : MonoBehaviour {
                     // Setting over first makes all three handlers return early, so later contacts
                     // during the tween cannot change state.
                     over = true;
-                    mum1.GetComponent<DraggableItem>().enabled = false;
+                    mum1.GetComponent<DraggableItemV2>().enabled = false;
                     mum1.transform.DOMove(mum1StartPos, 0.5f);
-                    mum2.GetComponent<DraggableItem>().enabled = false;
+                    mum2.GetComponent<DraggableItemV2>().enabled = false;
                     mum2.transform.DOMove(mum2StartPos, 0.5f);
-                    mum3.GetComponent<DraggableItem>().enabled = false;
+                    mum3.GetComponent<DraggableItemV2>().enabled = false;
                     mum3.transform.DOMove(mum3StartPos, 0.5f);
                     // The one-second wait lets the 0.5 s return tweens finish before the win
                     // prefab shows.
@@ -85,23 +85,23 @@ public class Level99 : MonoBehaviour {
                 kibrit.sprite = kibirOff;
 
                 mum2.GetComponent<Image>().sprite = mumYanan;
-                mum2.GetComponent<DraggableItem>().enabled = true;
+                mum2.GetComponent<DraggableItemV2>().enabled = true;
 
                 ismum2On = true;
                 count++;
             } else if (coll.CompareTag("Enemy") && !ismum2On) {
                 mum2.GetComponent<Image>().sprite = mumYanan;
-                mum2.GetComponent<DraggableItem>().enabled = true;
+                mum2.GetComponent<DraggableItemV2>().enabled = true;
                 ismum2On = true;
                 count++;
 
                 if (count == 2) {
                     over = true;
-                    mum1.GetComponent<DraggableItem>().enabled = false;
+                    mum1.GetComponent<DraggableItemV2>().enabled = false;
                     mum1.transform.DOMove(mum1StartPos, 0.5f);
-                    mum2.GetComponent<DraggableItem>().enabled = false;
+                    mum2.GetComponent<DraggableItemV2>().enabled = false;
                     mum2.transform.DOMove(mum2StartPos, 0.5f);
-                    mum3.GetComponent<DraggableItem>().enabled = false;
+                    mum3.GetComponent<DraggableItemV2>().enabled = false;
                     mum3.transform.DOMove(mum3StartPos, 0.5f);
                     this.WaitAndDo(1f, () => Instantiate(GameManager.instance.correctPrefab, transform).WinOnDestroyed());
                 }
@@ -117,23 +117,23 @@ public class Level99 : MonoBehaviour {
                 kibrit.sprite = kibirOff;
 
                 mum3.GetComponent<Image>().sprite = mumYanan;
-                mum3.GetComponent<DraggableItem>().enabled = true;
+                mum3.GetComponent<DraggableItemV2>().enabled = true;
 
                 ismum3On = true;
                 count++;
             } else if (coll.CompareTag("Enemy") && !ismum3On) {
                 mum3.GetComponent<Image>().sprite = mumYanan;
-                mum3.GetComponent<DraggableItem>().enabled = true;
+                mum3.GetComponent<DraggableItemV2>().enabled = true;
                 ismum3On = true;
                 count++;
 
                 if (count == 2) {
                     over = true;
-                    mum1.GetComponent<DraggableItem>().enabled = false;
+                    mum1.GetComponent<DraggableItemV2>().enabled = false;
                     mum1.transform.DOMove(mum1StartPos, 0.5f);
-                    mum2.GetComponent<DraggableItem>().enabled = false;
+                    mum2.GetComponent<DraggableItemV2>().enabled = false;
                     mum2.transform.DOMove(mum2StartPos, 0.5f);
-                    mum3.GetComponent<DraggableItem>().enabled = false;
+                    mum3.GetComponent<DraggableItemV2>().enabled = false;
                     mum3.transform.DOMove(mum3StartPos, 0.5f);
                     this.WaitAndDo(1f, () => Instantiate(GameManager.instance.correctPrefab, transform).WinOnDestroyed());
                 }

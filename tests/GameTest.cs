@@ -1,6 +1,8 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -36,6 +38,62 @@ public abstract class GameTest
     protected static void RegisterLevel<T>(string scene, System.Action<T> setup = null, params (string, int)[] arrays) where T : Component
     {
         EngineHost.RegisterScene(scene, () => SceneObjects.Make(null, setup, arrays));
+    }
+
+    /// <summary>Registers the scene "Level&lt;number&gt;" with the builder, opens that level and returns T from it.</summary>
+    protected static T OpenLevel<T>(int number, System.Action build) where T : Object
+    {
+        EngineHost.RegisterScene("Level" + number, build);
+        Game.OpenLevel(Game.currentLanguageLevelList.IndexOf(number));
+        EngineHost.RunFrames(2);
+        return Object.FindObjectOfType<T>();
+    }
+
+    /// <summary>Opens a level whose scene holds the level script T with its fields.</summary>
+    protected static T OpenLevel<T>(int number, System.Action<T> setup = null, params (string, int)[] arrays) where T : Component =>
+        OpenLevel<T>(number, () => SceneObjects.Make(null, setup, arrays));
+
+    /// <summary>Runs frames until "NextLevel" loads (10 s at most), then checks the next level is unlocked.</summary>
+    protected static void AssertWon(int number)
+    {
+        for (int i = 0; i < 600 && Scene != "NextLevel"; i++) EngineHost.Frame();
+        Assert.Equal("NextLevel", Scene);
+        Assert.Equal(Game.currentLanguageLevelList.IndexOf(number) + 1, Game.lastUnlockedLevel);
+    }
+
+    /// <summary>How many copies of the named prefab are on screen.</summary>
+    protected static int Marks(string prefab) => Object.FindObjectsOfType<Transform>().Count(t => t.name == prefab + "(Clone)");
+
+    protected static PointerEventData Pointer(Vector2 at) => new PointerEventData(EventSystem.current) { position = at, pointerId = 0 };
+    protected static void PointerDown(Component c) => ExecuteEvents.Execute(c.gameObject, Pointer(c.transform.position), ExecuteEvents.pointerDownHandler);
+    protected static void PointerUp(Component c) => ExecuteEvents.Execute(c.gameObject, Pointer(c.transform.position), ExecuteEvents.pointerUpHandler);
+
+    /// <summary>A box collider of the given size on the object, placed at a position, with a tag.</summary>
+    protected static BoxCollider2D Box(Component c, Vector2 position, float size = 100, bool trigger = false, string tag = "Untagged")
+    {
+        c.transform.position = position;
+        c.gameObject.tag = tag;
+        var box = c.gameObject.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(size, size);
+        box.isTrigger = trigger;
+        return box;
+    }
+
+    /// <summary>A finger on the item, moved to the point over a few frames, then lifted.</summary>
+    protected static void Drag(Component item, Vector2 to)
+    {
+        Vector2 from = item.transform.position;
+        EngineHost.SetMouse(from, true);
+        PointerDown(item);
+        for (int i = 1; i <= 4; i++)
+        {
+            EngineHost.SetMouse(Vector2.Lerp(from, to, i / 4f), true);
+            EngineHost.Frame();
+        }
+        EngineHost.Frame();
+        ExecuteEvents.Execute(item.gameObject, Pointer(to), ExecuteEvents.pointerUpHandler);
+        EngineHost.SetMouse(to, false);
+        EngineHost.RunFrames(2);
     }
 
     /// <summary>From the start screen, Ready opens the last unlocked level.</summary>
