@@ -19,6 +19,8 @@ public static class StartScreen
     /// </summary>
     public static void Register(string promoFolder)
     {
+        // The correct and wrong marks that levels show are prefabs.
+        SceneObjects.PrefabTypes.Add(typeof(AutoDestroySelf));
         EngineHost.RegisterScene("StartScreen", () =>
         {
             SceneObjects.Make<AudioManager>();

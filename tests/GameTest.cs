@@ -79,6 +79,9 @@ public abstract class GameTest
         return box;
     }
 
+    /// <summary>The scene's main camera.</summary>
+    protected static Camera MainCamera() => SceneObjects.Make<Camera>(null, c => c.tag = "MainCamera");
+
     /// <summary>A finger on the item, moved to the point over a few frames, then lifted.</summary>
     protected static void Drag(Component item, Vector2 to)
     {

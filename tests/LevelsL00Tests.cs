@@ -94,10 +94,10 @@ public class LevelsL00Tests : GameTest
             EngineHost.Frame();
             foreach (var apple in Object.FindObjectsOfType<Level7_Apple>())
             {
-                var y = apple.GetComponent<RectTransform>().anchoredPosition.y;
+                bool falling = apple.Field<float>("speed") < 0;
                 string before = level.questionTextField.text;
-                if (y > 900) PointerDown(apple);
-                else if (y < -1000 && !rose)
+                if (falling) PointerDown(apple);
+                else if (!rose)
                 {
                     rose = true;
                     PointerDown(apple);
