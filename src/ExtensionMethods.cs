@@ -67,4 +67,14 @@ public static class ExtensionMethods
     {
         return new Color(r ?? color.r, g ?? color.g, b ?? color.b, a ?? color.a);
     }
+
+    /// <summary>
+    /// The vector turned counterclockwise by the given degrees: right turned by 90 is up.
+    /// </summary>
+    public static Vector2 Rotate(this Vector2 v, float degrees)
+    {
+        float rad = degrees * Mathf.Deg2Rad;
+        float sin = Mathf.Sin(rad), cos = Mathf.Cos(rad);
+        return new Vector2(v.x * cos - v.y * sin, v.x * sin + v.y * cos);
+    }
 }

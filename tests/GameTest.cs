@@ -79,6 +79,14 @@ public abstract class GameTest
         return box;
     }
 
+    /// <summary>A finger pressed on the object, moved by delta and lifted.</summary>
+    protected static void Swipe(Component c, Vector2 delta)
+    {
+        Vector2 at = c.transform.position;
+        ExecuteEvents.Execute(c.gameObject, Pointer(at), ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.Execute(c.gameObject, Pointer(at + delta), ExecuteEvents.pointerUpHandler);
+    }
+
     /// <summary>The scene's main camera.</summary>
     protected static Camera MainCamera() => SceneObjects.Make<Camera>(null, c => c.tag = "MainCamera");
 
