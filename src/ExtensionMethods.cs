@@ -77,4 +77,12 @@ public static class ExtensionMethods
         float sin = Mathf.Sin(rad), cos = Mathf.Cos(rad);
         return new Vector2(v.x * cos - v.y * sin, v.x * sin + v.y * cos);
     }
+
+    /// <summary>
+    /// The unit vector at the given angle, counterclockwise from right: 90 gives up.
+    /// </summary>
+    public static Vector2 DegreeToVector2(float degrees)
+    {
+        return Vector2.right.Rotate(degrees);
+    }
 }

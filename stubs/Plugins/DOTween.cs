@@ -110,9 +110,10 @@ namespace DG.Tweening
         internal Action setup;
         internal Action<float> apply;
         internal Func<float> distance;
+        internal bool from, setupDone;
         internal override void Setup()
         {
-            setup?.Invoke();
+            if (!setupDone) setup?.Invoke();
             if (speedBased && distance != null && duration > 0) duration = distance() / duration;
         }
         internal override void Apply(float t) => apply(t);
@@ -218,6 +219,7 @@ namespace DG.Tweening
             {
                 start = getter();
                 end = tw.relative ? add(start, endValue) : endValue;
+                if (tw.from) (start, end) = (end, start);
             };
             tw.apply = t => setter(lerp(start, end, t));
             tw.distance = () => distance(start, end);
@@ -279,6 +281,15 @@ namespace DG.Tweening
         public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { t.relative = isRelative; return t; }
         public static T SetSpeedBased<T>(this T t, bool isSpeedBased = true) where T : Tween { t.speedBased = isSpeedBased; return t; }
         public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween => t;
+        /// <summary>The tween runs from the given end value back to where the target is now, which it jumps to at once.</summary>
+        public static T From<T>(this T t) where T : Tweener
+        {
+            t.from = true;
+            t.setup();
+            t.setupDone = true;
+            t.apply(0);
+            return t;
+        }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { t.onPlay = action; return t; }
