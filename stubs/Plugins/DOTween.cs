@@ -24,6 +24,7 @@ namespace DG.Tweening
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
         internal float overshoot = 1.70158f;
+        internal AnimationCurve curve;
         internal bool relative, speedBased, playing = true, started, completed, killed, inSequence;
         internal TweenCallback onComplete, onStart, onPlay, onUpdate, onStepComplete, onKill;
         int loopsDone;
@@ -71,7 +72,7 @@ namespace DG.Tweening
         void ApplyLoop(int loop, float t)
         {
             if (loopType == LoopType.Yoyo && loop % 2 == 1) t = 1 - t;
-            Apply(Easing.Evaluate(ease, t, overshoot));
+            Apply(curve != null ? curve.Evaluate(t) : Easing.Evaluate(ease, t, overshoot));
         }
 
         void Complete()
@@ -273,6 +274,7 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween { t.ease = ease; t.overshoot = overshoot; return t; }
+        public static T SetEase<T>(this T t, AnimationCurve curve) where T : Tween { t.curve = curve; if (curve == null) t.ease = Ease.Linear; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }

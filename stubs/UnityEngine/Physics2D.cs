@@ -121,6 +121,16 @@ namespace UnityEngine
         public Bounds bounds => new Bounds(Center, WorldExtents * 2);
         public bool OverlapPoint(Vector2 p) => bounds.Contains(p);
 
+        /// <summary>Fills results with the enabled colliders overlapping this one; returns how many.</summary>
+        public int OverlapCollider(ContactFilter2D contactFilter, Collider2D[] results)
+        {
+            int n = 0;
+            foreach (var go in EngineHost.AllGameObjects().Where(g => g.activeInHierarchy))
+                foreach (var c in go.GetComponents<Collider2D>())
+                    if (n < results.Length && c != this && c.enabled && (contactFilter.useTriggers || !c.isTrigger) && Overlaps(c)) results[n++] = c;
+            return n;
+        }
+
         internal bool Overlaps(Collider2D o)
         {
             if (this is CircleCollider2D && o is CircleCollider2D)
@@ -148,6 +158,12 @@ namespace UnityEngine
     {
         public float radius { get; set; } = 0.5f;
         internal override Vector2 Extents => new Vector2(radius, radius);
+    }
+
+    public struct ContactFilter2D
+    {
+        public bool useTriggers;
+        public bool useLayerMask;
     }
 
     public class Collision2D
