@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using UnityEngine.Events;
 
 /// <summary>
 /// Small helpers the scripts call on engine types.
@@ -84,5 +85,19 @@ public static class ExtensionMethods
     public static Vector2 DegreeToVector2(float degrees)
     {
         return Vector2.right.Rotate(degrees);
+    }
+
+    /// <summary>
+    /// Adds a listener that removes itself after its first call.
+    /// </summary>
+    public static void AddListenerOnce(this UnityEvent unityEvent, UnityAction action)
+    {
+        UnityAction once = null;
+        once = () =>
+        {
+            unityEvent.RemoveListener(once);
+            action();
+        };
+        unityEvent.AddListener(once);
     }
 }

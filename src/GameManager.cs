@@ -166,7 +166,7 @@ public class GameManager : MonoBehaviour
             (currentLevel - RemoteConfigController.showCrossPromoAfterLevel) % RemoteConfigController.showCrossPromoEveryXLevels == 1;
     }
 
-    public static void WinGame(Transform parent, float wait)
+    public static void WinGame(Transform parent, float wait = 1.5f)
     {
         parent.GetComponent<MonoBehaviour>().WaitAndDo(wait, () =>
         {

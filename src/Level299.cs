@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using DG.Tweening;
-using Lofelt.NiceVibrations;
 /// <summary>
 /// Rabbit level: once the carrot is grabbed the rabbit chases it and collects coins; eight coins
 /// win.

@@ -20,7 +20,7 @@ public class Level303 : MonoBehaviour
     public RectTransform tableRect;
     public RectTransform floorRect;
     public RectTransform[] flies;
-    public SwipeableItemV2 meter;
+    public SwipeableItem meter;
     public Sprite meterLow;
     public float flySpeed = 200f;
     public int lastPlayedAudio = 1;

@@ -4,7 +4,7 @@ public class Level328 : MonoBehaviour
 {
     public AudioClip wipeAudio;
     public TriggerEmitter wipe;
-    public SwipeableItemV2 face;
+    public SwipeableItem face;
     public GameObject face2;
 
     // Start is called before the first frame update

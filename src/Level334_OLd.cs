@@ -10,7 +10,7 @@ public class Level334_OLd : MonoBehaviour
     public Sprite scaredSprite;
     public float dist = 150;
     public float dur = 1;
-    public SwipeableItemV2[] arms;
+    public SwipeableItem[] arms;
     public int count = 0;
 
     // Use this for initialization

@@ -8,7 +8,7 @@ using UnityEngine.Events;
 public class Level342 : LevelBase
 {
     public AudioClip swoshAudio;
-    public SwipeableItemV2 girl1;
+    public SwipeableItem girl1;
     public GameObject girl2;
     void Start()
     {

@@ -9,7 +9,7 @@ using UnityEngine.Events;
 public class Level344 : LevelBase
 {
     public AudioClip fallAudio;
-    public SwipeableItemV2 kid;
+    public SwipeableItem kid;
     void Start()
     {
         kid.onSwiped.AddListenerOnce(()=> 

@@ -5,7 +5,7 @@ public class Level361 : LevelBase
 {
     public AudioClip smileAudio;
     public AudioClip removeAudio;
-    public SwipeableItemV2[] socks;
+    public SwipeableItem[] socks;
     public RectTransform[] sockTargets;
     public int count;
 

@@ -4,8 +4,8 @@ public class Level362 : LevelBase
 {
     public AudioSource music;
     public AudioSource sleepAudio;
-    public SwipeableItemV2 swipe1;
-    public SwipeableItemV2 swipe2;
+    public SwipeableItem swipe1;
+    public SwipeableItem swipe2;
     public GameObject[] items1;
     public GameObject[] items2;
 

@@ -35,7 +35,7 @@ public class Level375 : LevelBase
     }
 
     public AudioClip yirtAudio;
-    public SwipeableItemV2 swipe;
+    public SwipeableItem swipe;
     public GameObject item;
     public Button btn;
 }

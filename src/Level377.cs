@@ -12,7 +12,7 @@ public class Level377 : LevelBase
     public int bucketIndex = -1;
     public int brushIndex = 3;
 
-    public SwipeableItemV2 brush;
+    public SwipeableItem brush;
     public DraggableItemV2 bucket;
     public Transform[] items;
 

@@ -12,7 +12,7 @@ public class Level380 : LevelBase
     public AudioClip moveAudio;
     public AudioSource trafficAudio;
     
-    public SwipeableItemV2 signClosed;
+    public SwipeableItem signClosed;
     public GameObject signOpen;
     public Image car1;
     public Image car2;

@@ -10,8 +10,8 @@ public class Level382 : LevelBase
 {
     public AudioClip katlaAudio;
     
-    public SwipeableItemV2 carpet1;
-    public SwipeableItemV2 carpet2;
+    public SwipeableItem carpet1;
+    public SwipeableItem carpet2;
     public GameObject carpet3;
     public RectTransform sofa;
 

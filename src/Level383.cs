@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class Level383 : LevelBase
 {
-    public SwipeableItemV2[] items;
+    public SwipeableItem[] items;
     public bool[] left = new bool[9];
     public int count;
     public float speed = 200;

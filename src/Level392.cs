@@ -48,7 +48,7 @@ public class Level392 : LevelBase
         });
     }
 
-    public SwipeableItemV2[] items;
+    public SwipeableItem[] items;
     public RectTransform[] targets;
 
     public ButtonExtended btn;

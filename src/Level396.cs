@@ -4,8 +4,8 @@ public class Level396 : LevelBase
 {
     public bool bone1Done;
     public bool bone2Done;
-    public SwipeableItemV2 bone1;
-    public SwipeableItemV2 bone2;
+    public SwipeableItem bone1;
+    public SwipeableItem bone2;
     public GameObject face1;
     public GameObject face2;
     /// <summary>

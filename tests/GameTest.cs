@@ -40,11 +40,12 @@ public abstract class GameTest
         EngineHost.RegisterScene(scene, () => SceneObjects.Make(null, setup, arrays));
     }
 
-    /// <summary>Registers the scene "Level&lt;number&gt;" with the builder, opens that level and returns T from it.</summary>
+    /// <summary>Registers the scene "Level&lt;number&gt;" with the builder, opens that level (or weekly puzzle) and returns T from it.</summary>
     protected static T OpenLevel<T>(int number, System.Action build) where T : Object
     {
         EngineHost.RegisterScene("Level" + number, build);
-        Game.OpenLevel(Game.currentLanguageLevelList.IndexOf(number));
+        if (Game.currentLanguageLevelList.Contains(number)) Game.OpenLevel(Game.currentLanguageLevelList.IndexOf(number));
+        else WeeklyManager.OpenWeekly(WeeklyManager.weeklyPuzzles.IndexOf(number));
         EngineHost.RunFrames(2);
         return Object.FindObjectOfType<T>();
     }
@@ -53,12 +54,13 @@ public abstract class GameTest
     protected static T OpenLevel<T>(int number, System.Action<T> setup = null, params (string, int)[] arrays) where T : Component =>
         OpenLevel<T>(number, () => SceneObjects.Make(null, setup, arrays));
 
-    /// <summary>Runs frames until "NextLevel" loads (10 s at most), then checks the next level is unlocked.</summary>
+    /// <summary>Runs frames until "NextLevel" loads (10 s at most), then checks the next level is unlocked (or the weekly puzzle completed).</summary>
     protected static void AssertWon(int number)
     {
         for (int i = 0; i < 600 && Scene != "NextLevel"; i++) EngineHost.Frame();
         Assert.Equal("NextLevel", Scene);
-        Assert.Equal(Game.currentLanguageLevelList.IndexOf(number) + 1, Game.lastUnlockedLevel);
+        if (Game.currentLanguageLevelList.Contains(number)) Assert.Equal(Game.currentLanguageLevelList.IndexOf(number) + 1, Game.lastUnlockedLevel);
+        else Assert.True(WeeklyManager.GetLevelCompleted(WeeklyManager.weeklyPuzzles.IndexOf(number)));
     }
 
     /// <summary>How many copies of the named prefab are on screen.</summary>

@@ -83,6 +83,26 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
+        public struct MinMaxCurve
+        {
+            public float constant;
+            public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve { constant = constant };
+        }
+        public struct EmissionModule
+        {
+            internal ParticleSystem system;
+            public MinMaxCurve rateOverTime { get => system.rate; set => system.rate = value; }
+        }
+        public struct ShapeModule
+        {
+            internal ParticleSystem system;
+            public bool enabled { get => system.shapeEnabled; set => system.shapeEnabled = value; }
+        }
+        internal MinMaxCurve rate = 10;
+        internal bool shapeEnabled = true;
+        public EmissionModule emission => new EmissionModule { system = this };
+        public ShapeModule shape => new ShapeModule { system = this };
+
         public bool isPlaying { get; private set; }
         public int emitted { get; private set; }
         public void Play() => isPlaying = true;
