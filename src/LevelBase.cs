@@ -11,8 +11,8 @@ public abstract class LevelBase : MonoBehaviour {
     /// <summary>
     /// Passing no transform wins relative to this level's own transform.
     /// </summary>
-    protected void Win(Transform t = null, float delay = 1.5f) {
-        GameManager.WinGame(t ?? transform, delay);
+    protected void Win(Transform t = null, float timerVal = 1.5f) {
+        GameManager.WinGame(t ?? transform, timerVal);
     }
 
     /// <summary>

@@ -96,8 +96,8 @@ public class LevelsL00Tests : GameTest
             {
                 bool falling = apple.Field<float>("speed") < 0;
                 string before = level.questionTextField.text;
-                if (falling) PointerDown(apple);
-                else if (!rose)
+                if (falling && rose) PointerDown(apple);
+                else if (!falling && !rose)
                 {
                     rose = true;
                     PointerDown(apple);
