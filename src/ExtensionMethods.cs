@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -99,5 +100,35 @@ public static class ExtensionMethods
             action();
         };
         unityEvent.AddListener(once);
+    }
+
+    /// <summary>
+    /// Brings an angle into [0, 360): -90 gives 270.
+    /// </summary>
+    public static float ClampAngle0360(this float angle)
+    {
+        angle %= 360;
+        if (angle < 0) angle += 360;
+        return angle;
+    }
+
+    /// <summary>
+    /// Remaps a value from one range to another, as Mathf2.MapValue does.
+    /// </summary>
+    public static float Map(this float value, float fromMin, float fromMax, float toMin, float toMax)
+    {
+        return Mathf2.MapValue(value, fromMin, fromMax, toMin, toMax);
+    }
+
+    /// <summary>
+    /// Puts the list in a random order, in place.
+    /// </summary>
+    public static void Shuffle<T>(this IList<T> list)
+    {
+        for (int i = list.Count - 1; i > 0; i--)
+        {
+            int j = UnityEngine.Random.Range(0, i + 1);
+            (list[i], list[j]) = (list[j], list[i]);
+        }
     }
 }

@@ -78,10 +78,11 @@ public class Level372 : LevelBase
         
         eyebrows.SetActive(timeLeft < 2f);
 
-        // Running out of sand fails the level. Res is called once, because over is presumably set
-        // there and the early return stops repeats.
+        // Running out of sand fails the level; over is set so the lost round stays lost and the
+        // early return stops repeats.
         if (timeLeft <= 0f)
         {
+            over = true;
             Res(0f);
         }
     }

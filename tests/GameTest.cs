@@ -93,14 +93,14 @@ public abstract class GameTest
     protected static Camera MainCamera() => SceneObjects.Make<Camera>(null, c => c.tag = "MainCamera");
 
     /// <summary>A finger on the item, moved to the point over a few frames, then lifted.</summary>
-    protected static void Drag(Component item, Vector2 to)
+    protected static void Drag(Component item, Vector2 to, int steps = 4)
     {
         Vector2 from = item.transform.position;
         EngineHost.SetMouse(from, true);
         PointerDown(item);
-        for (int i = 1; i <= 4; i++)
+        for (int i = 1; i <= steps; i++)
         {
-            EngineHost.SetMouse(Vector2.Lerp(from, to, i / 4f), true);
+            EngineHost.SetMouse(Vector2.Lerp(from, to, i / (float)steps), true);
             EngineHost.Frame();
         }
         EngineHost.Frame();

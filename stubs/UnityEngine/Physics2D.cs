@@ -29,6 +29,7 @@ namespace UnityEngine
             foreach (var rb in all.SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList()) rb.Step(dt);
 
             var colliders = all.SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+            foreach (var c in colliders) if (!c.isTrigger && c.attachedRigidbody?.bodyType == RigidbodyType2D.Dynamic) PushOut(c, colliders);
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -45,6 +46,23 @@ namespace UnityEngine
                 if (!now.Contains(pair) && !pair.Item1.destroyed && !pair.Item2.destroyed) Notify(pair, "Exit");
             touching.Clear();
             touching.UnionWith(now);
+        }
+
+        /// <summary>A dynamic body does not sink into solid colliders that are not dynamic: it is pushed out the short way and stops along that axis.</summary>
+        static void PushOut(Collider2D c, List<Collider2D> colliders)
+        {
+            var rb = c.attachedRigidbody;
+            foreach (var o in colliders)
+            {
+                if (o.isTrigger || o.gameObject == c.gameObject || o.attachedRigidbody?.bodyType == RigidbodyType2D.Dynamic || !c.Overlaps(o)) continue;
+                Bounds a = c.bounds, b = o.bounds;
+                float dx = a.center.x < b.center.x ? b.min.x - a.max.x : b.max.x - a.min.x;
+                float dy = a.center.y < b.center.y ? b.min.y - a.max.y : b.max.y - a.min.y;
+                var v = rb.velocity;
+                if (Math.Abs(dx) < Math.Abs(dy)) { rb.transform.position += new Vector3(dx, 0); if (v.x * dx < 0) v.x = 0; }
+                else { rb.transform.position += new Vector3(0, dy); if (v.y * dy < 0) v.y = 0; }
+                rb.velocity = v;
+            }
         }
 
         static void Notify((Collider2D a, Collider2D b) pair, string phase)
