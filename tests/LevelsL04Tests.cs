@@ -338,11 +338,15 @@ public class LevelsL04Tests : GameTest
         level.sandButton.transform.localRotation = Quaternion.Euler(0, 0, 180);
         EngineHost.Frame();
         Assert.InRange(level.timeLeft, 4.4f, 4.6f);
-        EngineHost.RunSeconds(4.6f);
+        EngineHost.RunSeconds(4);
+        PointerDown(level.sandButton);
+        level.sandButton.transform.localRotation = Quaternion.Euler(0, 0, 180);
+        EngineHost.RunSeconds(5.6f);
         Assert.Equal(1, Marks("wrongPrefab"));
-        EngineHost.RunSeconds(2.8f);
+        EngineHost.RunSeconds(2.3f);
+        Assert.True(level.timePassed < 15);
         Assert.Equal(0, Marks("correctPrefab"));
-        EngineHost.RunSeconds(0.5f);
+        EngineHost.RunSeconds(0.8f);
         level = Object.FindObjectOfType<Level372>();
         for (int i = 0; i < 3; i++)
         {
