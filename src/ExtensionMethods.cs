@@ -131,4 +131,25 @@ public static class ExtensionMethods
             (list[i], list[j]) = (list[j], list[i]);
         }
     }
+
+    /// <summary>
+    /// Remaps a value onto the reversed range: fromMin gives toMax and fromMax gives toMin.
+    /// </summary>
+    public static float MapInverse(this float value, float fromMin, float fromMax, float toMin, float toMax)
+    {
+        return Mathf2.MapValue(value, fromMin, fromMax, toMax, toMin);
+    }
+
+    /// <summary>
+    /// A copy of the vector with the named components replaced: position.Set(y: 0).
+    /// </summary>
+    public static Vector2 Set(this Vector2 v, float? x = null, float? y = null)
+    {
+        return new Vector2(x ?? v.x, y ?? v.y);
+    }
+
+    public static Vector3 Set(this Vector3 v, float? x = null, float? y = null, float? z = null)
+    {
+        return new Vector3(x ?? v.x, y ?? v.y, z ?? v.z);
+    }
 }

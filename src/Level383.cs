@@ -73,8 +73,11 @@ public class Level383 : LevelBase
             }
         }
 
-        // Nothing stops the same item from being swiped twice, so a repeat swipe also counts
-        // toward the nine.
+        // An item that has already left is not counted again.
+        if (left[index])
+        {
+            return;
+        }
         count++;
 
         items[index].GetComponent<RectTransform>().DOScale(new Vector3(1f, 0.9f, 1f), 0.25f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutSine);

@@ -126,6 +126,7 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
+        public Vector2 size { get; set; } = Vector2.one;
         public bool flipX { get; set; }
         public bool flipY { get; set; }
     }
