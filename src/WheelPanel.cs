@@ -12,25 +12,10 @@ public class WheelPanel : MonoBehaviour
 {
     public static WheelPanel instance;
 
-    public static List<Strings.Language> supportedLanguages = new List<Strings.Language> {
-        Strings.Language.EN,
-        Strings.Language.TR,
-        Strings.Language.ES,
-        Strings.Language.PT,
-        Strings.Language.DE,
-        Strings.Language.FR,
-        Strings.Language.IT,
-        Strings.Language.RU,
-        Strings.Language.VN,
-        Strings.Language.KR,
-        Strings.Language.PL,
-        Strings.Language.JP,
-        Strings.Language.TH,
-        Strings.Language.IN,
-        Strings.Language.MS,
-        Strings.Language.AR,
-        Strings.Language.CZ
-    };
+    /// <summary>
+    /// The wheel speaks the daily gift's languages.
+    /// </summary>
+    public static List<Strings.Language> supportedLanguages = new List<Strings.Language>(DailyGiftPanel.supportedLanguages);
 
     public RectTransform wheel;
     public Button spinButton;

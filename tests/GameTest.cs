@@ -89,6 +89,36 @@ public abstract class GameTest
         ExecuteEvents.Execute(c.gameObject, Pointer(at + delta), ExecuteEvents.pointerUpHandler);
     }
 
+    /// <summary>A draggable piece with a small solid collider, named and tagged, at the position.</summary>
+    protected static DraggableItemV2 Piece(Transform parent, Vector2 at, string name = "piece", string tag = "Untagged")
+    {
+        var piece = SceneObjects.Make<DraggableItemV2>(parent);
+        piece.name = name;
+        Box(piece, at, 40, tag: tag);
+        return piece;
+    }
+
+    /// <summary>A draggable image whose trigger reports through a TriggerEmitter, as the levels' movable pieces are.</summary>
+    protected static void Emitter(Component e, Vector2 at, float size = 40)
+    {
+        if (e.GetComponent<DraggableItemV2>() == null) e.gameObject.AddComponent<DraggableItemV2>();
+        if (e.GetComponent<UnityEngine.UI.Image>() == null) e.gameObject.AddComponent<UnityEngine.UI.Image>();
+        Box(e.GetComponent<TriggerEmitter>() ?? e.gameObject.AddComponent<TriggerEmitter>(), at, size, trigger: true);
+    }
+
+    /// <summary>A press on the object while two fingers spread (or close) around it, from the given half-distance to the other.</summary>
+    protected static void Pinch(Component c, float from, float to)
+    {
+        Vector2 at = c.transform.position;
+        PointerDown(c);
+        EngineHost.SetTouches(new Touch { position = at - new Vector2(from, 0), phase = TouchPhase.Began }, new Touch { position = at + new Vector2(from, 0), phase = TouchPhase.Began });
+        EngineHost.Frame();
+        EngineHost.SetTouches(new Touch { position = at - new Vector2(to, 0), phase = TouchPhase.Moved }, new Touch { position = at + new Vector2(to, 0), phase = TouchPhase.Moved });
+        EngineHost.Frame();
+        EngineHost.SetTouches();
+        PointerUp(c);
+    }
+
     /// <summary>The scene's main camera.</summary>
     protected static Camera MainCamera() => SceneObjects.Make<Camera>(null, c => c.tag = "MainCamera");
 

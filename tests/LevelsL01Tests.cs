@@ -8,12 +8,6 @@ using Xunit;
 public class LevelsL01Tests : GameTest
 {
     /// <summary>A draggable piece with a small collider at the position, under parent.</summary>
-    static DraggableItemV2 Piece(Transform parent, Vector2 at, string tag = "Untagged")
-    {
-        var piece = SceneObjects.Make<DraggableItemV2>(parent);
-        Box(piece, at, 40, tag: tag);
-        return piece;
-    }
 
     [Fact]
     public void Level45TheCapeDrawsTheBull()
@@ -74,12 +68,8 @@ public class LevelsL01Tests : GameTest
     public void Level50PinchingShrinksTheItemsAndTheSocksWin()
     {
         var level = OpenLevel<Level50>(50);
-        EngineHost.SetTouches(new Touch { position = new Vector2(300, 0), phase = TouchPhase.Began }, new Touch { position = new Vector2(700, 0), phase = TouchPhase.Began });
-        EngineHost.Frame();
-        EngineHost.SetTouches(new Touch { position = new Vector2(400, 0), phase = TouchPhase.Moved }, new Touch { position = new Vector2(600, 0), phase = TouchPhase.Moved });
-        EngineHost.Frame();
+        Pinch(level, 200, 100);
         Assert.Equal(0.5f, level.items.localScale.x, 3);
-        EngineHost.SetTouches();
         Click(level.socks);
         AssertWon(50);
     }

@@ -7,13 +7,6 @@ using Xunit;
 /// <summary>Levels 73 to 91.</summary>
 public class LevelsL01bTests : GameTest
 {
-    static DraggableItemV2 Piece(Transform parent, Vector2 at, string tag = "Untagged")
-    {
-        var piece = SceneObjects.Make<DraggableItemV2>(parent);
-        Box(piece, at, 40, tag: tag);
-        return piece;
-    }
-
     [Fact]
     public void Level73ASwipeSendsTheMouseHome()
     {
@@ -264,8 +257,8 @@ public class LevelsL01bTests : GameTest
                 Box(l._8, new Vector2(-300, 300), trigger: true);
                 Box(l._2, new Vector2(300, 300), trigger: true);
             });
-            eight = Piece(level.transform, new Vector2(-300, -300), "Player");
-            two = Piece(level.transform, new Vector2(300, -300), "Enemy");
+            eight = Piece(level.transform, new Vector2(-300, -300), tag: "Player");
+            two = Piece(level.transform, new Vector2(300, -300), tag: "Enemy");
         });
         Drag(two, new Vector2(-300, 300));
         Assert.True(level._8.gameObject.activeSelf);

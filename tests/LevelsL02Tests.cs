@@ -8,20 +8,8 @@ using Xunit;
 /// <summary>Levels 92 to 209.</summary>
 public class LevelsL02Tests : GameTest
 {
-    static DraggableItemV2 Piece(Transform parent, Vector2 at, string tag = "Untagged")
-    {
-        var piece = SceneObjects.Make<DraggableItemV2>(parent);
-        Box(piece, at, 40, tag: tag);
-        return piece;
-    }
 
     /// <summary>A draggable trigger emitter, as the levels' movable pieces are.</summary>
-    static void Emitter(TriggerEmitter e, Vector2 at, float size = 40)
-    {
-        e.gameObject.AddComponent<DraggableItemV2>();
-        e.gameObject.AddComponent<Image>();
-        Box(e, at, size, trigger: true);
-    }
 
     [Fact]
     public void Level92TheEightCountsOnlySideways()
@@ -124,7 +112,7 @@ public class LevelsL02Tests : GameTest
                     mum.GetComponent<DraggableItemV2>().enabled = false;
                 }
             });
-            match = Piece(level.transform, new Vector2(0, -500), "Player");
+            match = Piece(level.transform, new Vector2(0, -500), tag: "Player");
         });
         Drag(level.mum1, new Vector2(0, 0));
         Assert.Equal(new Vector3(-300, 0), level.mum1.transform.position);
@@ -349,13 +337,7 @@ public class LevelsL02Tests : GameTest
         Assert.False(level.target.enabled);
         Drag(level.item, new Vector2(0, -400));
 
-        PointerDown(level.item);
-        EngineHost.SetTouches(new Touch { position = new Vector2(-50, -400), phase = TouchPhase.Began }, new Touch { position = new Vector2(50, -400), phase = TouchPhase.Began });
-        EngineHost.Frame();
-        EngineHost.SetTouches(new Touch { position = new Vector2(-80, -400), phase = TouchPhase.Moved }, new Touch { position = new Vector2(80, -400), phase = TouchPhase.Moved });
-        EngineHost.Frame();
-        EngineHost.SetTouches();
-        PointerUp(level.item);
+        Pinch(level.item, 50, 80);
         Assert.Equal(1.5f, level.item.transform.localScale.x, 3);
         EngineHost.Frame();
         Assert.True(level.target.enabled);

@@ -7,20 +7,6 @@ using Xunit;
 /// <summary>Levels 210 to 263.</summary>
 public class LevelsL02bTests : GameTest
 {
-    static DraggableItemV2 Piece(Transform parent, Vector2 at, string name = "piece", string tag = "Untagged")
-    {
-        var piece = SceneObjects.Make<DraggableItemV2>(parent);
-        piece.name = name;
-        Box(piece, at, 40, tag: tag);
-        return piece;
-    }
-
-    static void Emitter(TriggerEmitter e, Vector2 at, float size = 40)
-    {
-        e.gameObject.AddComponent<DraggableItemV2>();
-        e.gameObject.AddComponent<Image>();
-        Box(e, at, size, trigger: true);
-    }
 
     static void Press(ButtonExtended b) => PointerDown(b);
 

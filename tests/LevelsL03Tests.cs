@@ -7,32 +7,6 @@ using Xunit;
 /// <summary>Levels 298 to 324 (several are weekly puzzles).</summary>
 public class LevelsL03Tests : GameTest
 {
-    static DraggableItemV2 Piece(Transform parent, Vector2 at, string name = "piece", string tag = "Untagged")
-    {
-        var piece = SceneObjects.Make<DraggableItemV2>(parent);
-        piece.name = name;
-        Box(piece, at, 40, tag: tag);
-        return piece;
-    }
-
-    static void Emitter(Component e, Vector2 at, float size = 40)
-    {
-        e.gameObject.AddComponent<DraggableItemV2>();
-        if (e.GetComponent<Image>() == null) e.gameObject.AddComponent<Image>();
-        Box(e.GetComponent<TriggerEmitter>() ?? e.gameObject.AddComponent<TriggerEmitter>(), at, size, trigger: true);
-    }
-
-    static void Pinch(Component c, float from, float to)
-    {
-        Vector2 at = c.transform.position;
-        PointerDown(c);
-        EngineHost.SetTouches(new Touch { position = at - new Vector2(from, 0), phase = TouchPhase.Began }, new Touch { position = at + new Vector2(from, 0), phase = TouchPhase.Began });
-        EngineHost.Frame();
-        EngineHost.SetTouches(new Touch { position = at - new Vector2(to, 0), phase = TouchPhase.Moved }, new Touch { position = at + new Vector2(to, 0), phase = TouchPhase.Moved });
-        EngineHost.Frame();
-        EngineHost.SetTouches();
-        PointerUp(c);
-    }
 
     [Fact]
     public void Level298BothEyesOpenedWakeTheSleeper()

@@ -7,21 +7,6 @@ using Xunit;
 /// <summary>Levels 325 to 345 (several are weekly puzzles).</summary>
 public class LevelsL03bTests : GameTest
 {
-    static DraggableItemV2 Piece(Transform parent, Vector2 at, string name = "piece", float size = 40)
-    {
-        var piece = SceneObjects.Make<DraggableItemV2>(parent);
-        piece.name = name;
-        Box(piece, at, size);
-        return piece;
-    }
-
-    static void Emitter(Component e, Vector2 at, float size = 40)
-    {
-        if (e.GetComponent<DraggableItemV2>() == null) e.gameObject.AddComponent<DraggableItemV2>();
-        if (e.GetComponent<Image>() == null) e.gameObject.AddComponent<Image>();
-        Box(e.GetComponent<TriggerEmitter>() ?? e.gameObject.AddComponent<TriggerEmitter>(), at, size, trigger: true);
-    }
-
     [Fact]
     public void Level325FourBoxesStackedWithTheKidOnTopWin()
     {

@@ -8,21 +8,6 @@ using Xunit;
 /// <summary>Levels 354 to 377.</summary>
 public class LevelsL04Tests : GameTest
 {
-    static DraggableItemV2 Piece(Transform parent, Vector2 at, string name = "piece", float size = 40)
-    {
-        var piece = SceneObjects.Make<DraggableItemV2>(parent);
-        piece.name = name;
-        Box(piece, at, size);
-        return piece;
-    }
-
-    static void Emitter(Component e, Vector2 at, float size = 40)
-    {
-        if (e.GetComponent<DraggableItemV2>() == null) e.gameObject.AddComponent<DraggableItemV2>();
-        if (e.GetComponent<Image>() == null) e.gameObject.AddComponent<Image>();
-        Box(e.GetComponent<TriggerEmitter>() ?? e.gameObject.AddComponent<TriggerEmitter>(), at, size, trigger: true);
-    }
-
     [Fact]
     public void Level354TheRightItemWinsAWrongOneReshuffles()
     {
@@ -128,12 +113,8 @@ public class LevelsL04Tests : GameTest
             level = SceneObjects.Make<Level359>(null, l => l.maxLength = 1, ("numpadButtons", 10));
             bubble = SceneObjects.Make<Level359Item>(level.transform, b => { b.gameObject.AddComponent<PinchableItem>().scaleMax = 2; b.pw.SetActive(false); });
         });
-        PointerDown(bubble);
-        EngineHost.SetTouches(new Touch { position = new Vector2(-50, 0), phase = TouchPhase.Began }, new Touch { position = new Vector2(50, 0), phase = TouchPhase.Began });
+        Pinch(bubble, 50, 80);
         EngineHost.Frame();
-        EngineHost.SetTouches(new Touch { position = new Vector2(-80, 0), phase = TouchPhase.Moved }, new Touch { position = new Vector2(80, 0), phase = TouchPhase.Moved });
-        EngineHost.RunFrames(2);
-        EngineHost.SetTouches();
         Assert.True(bubble.pw.activeSelf);
         Click(level.numpadButtons[5]);
         Assert.Equal(1, Marks("wrongIconPrefab"));

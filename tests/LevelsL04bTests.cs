@@ -8,21 +8,6 @@ using Xunit;
 /// <summary>Levels 380 to 398.</summary>
 public class LevelsL04bTests : GameTest
 {
-    static DraggableItemV2 Piece(Transform parent, Vector2 at, string name = "piece", float size = 40)
-    {
-        var piece = SceneObjects.Make<DraggableItemV2>(parent);
-        piece.name = name;
-        Box(piece, at, size);
-        return piece;
-    }
-
-    static void Emitter(Component e, Vector2 at, float size = 40)
-    {
-        if (e.GetComponent<DraggableItemV2>() == null) e.gameObject.AddComponent<DraggableItemV2>();
-        if (e.GetComponent<Image>() == null) e.gameObject.AddComponent<Image>();
-        Box(e.GetComponent<TriggerEmitter>() ?? e.gameObject.AddComponent<TriggerEmitter>(), at, size, trigger: true);
-    }
-
     [Fact]
     public void Level380TheOpenSignStopsTrafficAndTheGuyCrosses()
     {
