@@ -7,12 +7,10 @@ public static class AdNetwork
 {
     /// <summary>Whether the network has a rewarded ad loaded.</summary>
     public static bool RewardedReady = true;
-    /// <summary>How many rewarded ads were shown.</summary>
-    public static int RewardedShown { get; private set; }
 
     static AdNetwork()
     {
-        EngineHost.ResetHooks += () => { RewardedReady = true; RewardedShown = 0; };
+        EngineHost.ResetHooks += () => RewardedReady = true;
     }
 
     public static bool IsRewardedReady() => RewardedReady;
@@ -21,7 +19,6 @@ public static class AdNetwork
     public static void ShowRewarded(Action onWatched)
     {
         if (!RewardedReady) return;
-        RewardedShown++;
         EngineHost.NextFrame(onWatched);
     }
 }

@@ -26,11 +26,9 @@ namespace DG.Tweening
         internal float overshoot = 1.70158f;
         internal AnimationCurve curve;
         internal bool relative, speedBased, playing = true, started, completed, killed, inSequence;
-        internal TweenCallback onComplete, onStart, onPlay, onUpdate, onStepComplete, onKill;
+        internal TweenCallback onComplete, onPlay, onStepComplete;
         int loopsDone;
 
-        public bool IsActive() => !killed;
-        public bool IsPlaying() => playing && !killed && !completed;
         public float Duration(bool includeLoops = true) => includeLoops && loops > 0 ? duration * loops : duration;
 
         internal virtual void Setup() { }
@@ -45,7 +43,6 @@ namespace DG.Tweening
             {
                 started = true;
                 Setup();
-                onStart?.Invoke();
                 onPlay?.Invoke();
             }
             float pos = time - delay;
@@ -66,7 +63,6 @@ namespace DG.Tweening
             }
             while (loopsDone < done) { loopsDone++; onStepComplete?.Invoke(); if (killed) return; }
             ApplyLoop(done, (pos - done * duration) / duration);
-            onUpdate?.Invoke();
         }
 
         void ApplyLoop(int loop, float t)
@@ -100,7 +96,6 @@ namespace DG.Tweening
                 onComplete?.Invoke();
             }
             killed = true;
-            onKill?.Invoke();
             KilledChildren();
         }
         internal virtual void KilledChildren() { }
@@ -141,7 +136,6 @@ namespace DG.Tweening
         internal float End => duration;
         internal float LastStart => lastAppended;
         internal void MarkAppended(float at) => lastAppended = at;
-        internal void Extend(float to) => duration = Math.Max(duration, to);
 
         internal override void Apply(float t)
         {
@@ -279,10 +273,8 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { t.relative = isRelative; return t; }
         public static T SetSpeedBased<T>(this T t, bool isSpeedBased = true) where T : Tween { t.speedBased = isSpeedBased; return t; }
-        public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween => t;
         /// <summary>The tween runs from the given end value back to where the target is now, which it jumps to at once.</summary>
         public static T From<T>(this T t) where T : Tweener
         {
@@ -293,26 +285,17 @@ namespace DG.Tweening
             return t;
         }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { t.onPlay = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
 
         public static Sequence Append(this Sequence s, Tween t) { float at = s.End; s.MarkAppended(at); return s.Add(at, t, null); }
         public static Sequence Join(this Sequence s, Tween t) => s.Add(s.LastStart, t, null);
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t) => s.Add(atPosition, t, null);
-        public static Sequence AppendInterval(this Sequence s, float interval) { s.Extend(s.End + interval); return s; }
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) => s.Add(s.End, null, callback);
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) { s.Extend(atPosition); return s.Add(atPosition, null, callback); }
     }
 
     public static class TweenExtensions
     {
         public static void Kill(this Tween t, bool complete = false) => t.Kill(complete);
-        public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
-        public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
-        public static void Complete(this Tween t) => t.Kill(true);
     }
 
     public static class ShortcutExtensions
@@ -320,7 +303,6 @@ namespace DG.Tweening
         public static Tweener DOMove(this Transform t, Vector3 end, float d, bool snapping = false) => DOTween.Vec3(t, () => t.position, v => t.position = v, end, d);
         public static Tweener DOMoveX(this Transform t, float end, float d, bool snapping = false) => DOTween.Float(t, () => t.position.x, v => t.position = new Vector3(v, t.position.y, t.position.z), end, d);
         public static Tweener DOMoveY(this Transform t, float end, float d, bool snapping = false) => DOTween.Float(t, () => t.position.y, v => t.position = new Vector3(t.position.x, v, t.position.z), end, d);
-        public static Tweener DOLocalMove(this Transform t, Vector3 end, float d, bool snapping = false) => DOTween.Vec3(t, () => t.localPosition, v => t.localPosition = v, end, d);
         public static Tweener DOScale(this Transform t, Vector3 end, float d) => DOTween.Vec3(t, () => t.localScale, v => t.localScale = v, end, d);
         public static Tweener DOScale(this Transform t, float end, float d) => t.DOScale(new Vector3(end, end, end), d);
         public static Tweener DORotate(this Transform t, Vector3 end, float d, RotateMode mode = RotateMode.Fast) => Rotate(t, end, d, false);
@@ -336,12 +318,8 @@ namespace DG.Tweening
         public static Tweener DOAnchorPos(this RectTransform t, Vector2 end, float d, bool snapping = false) => DOTween.Vec2(t, () => t.anchoredPosition, v => t.anchoredPosition = v, end, d);
         public static Tweener DOAnchorPosX(this RectTransform t, float end, float d, bool snapping = false) => DOTween.Float(t, () => t.anchoredPosition.x, v => t.anchoredPosition = new Vector2(v, t.anchoredPosition.y), end, d);
         public static Tweener DOAnchorPosY(this RectTransform t, float end, float d, bool snapping = false) => DOTween.Float(t, () => t.anchoredPosition.y, v => t.anchoredPosition = new Vector2(t.anchoredPosition.x, v), end, d);
-        public static Tweener DOSizeDelta(this RectTransform t, Vector2 end, float d, bool snapping = false) => DOTween.Vec2(t, () => t.sizeDelta, v => t.sizeDelta = v, end, d);
 
         public static Tweener DOColor(this Graphic g, Color end, float d) => DOTween.Col(g, () => g.color, v => g.color = v, end, d);
-        public static Tweener DOColor(this SpriteRenderer g, Color end, float d) => DOTween.Col(g, () => g.color, v => g.color = v, end, d);
-        public static Tweener DOFade(this Graphic g, float end, float d) => DOTween.Float(g, () => g.color.a, v => g.color = new Color(g.color.r, g.color.g, g.color.b, v), end, d);
-        public static Tweener DOFade(this CanvasGroup g, float end, float d) => DOTween.Float(g, () => g.alpha, v => g.alpha = v, end, d);
 
         /// <summary>Random offsets that shrink to nothing; the object ends where it started.</summary>
         public static Tweener DOShakePosition(this RectTransform t, float duration, float strength = 100, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)

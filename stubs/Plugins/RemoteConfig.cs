@@ -9,12 +9,10 @@ using UnityEngine;
 namespace Unity.RemoteConfig
 {
     public enum ConfigRequestStatus { None, Failed, Success, Pending }
-    public enum ConfigOrigin { Default, Cached, Remote }
 
     public struct ConfigResponse
     {
         public ConfigRequestStatus status;
-        public ConfigOrigin requestOrigin;
     }
 
     public class RuntimeConfig
@@ -47,7 +45,7 @@ namespace Unity.RemoteConfig
                 if (ServerJson != null)
                 {
                     appConfig = new RuntimeConfig(JObject.Parse(ServerJson));
-                    response = new ConfigResponse { status = ConfigRequestStatus.Success, requestOrigin = ConfigOrigin.Remote };
+                    response = new ConfigResponse { status = ConfigRequestStatus.Success };
                 }
                 FetchCompleted?.Invoke(response);
             });

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
-    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2, Underline = 4 }
+    public enum FontStyles { Normal = 0, Bold = 1 }
     public enum TextAlignmentOptions { Left, Center, Right, Justified }
 
     public class TMP_FontAsset : Object { }
@@ -28,7 +28,6 @@ namespace TMPro
     {
         public TMP_LineInfo[] lineInfo = new TMP_LineInfo[0];
         public TMP_LinkInfo[] linkInfo = new TMP_LinkInfo[0];
-        public int lineCount;
     }
 
     public class TMP_Text : MaskableGraphic
@@ -53,7 +52,7 @@ namespace TMPro
             }
             var links = new List<TMP_LinkInfo>();
             foreach (Match m in Regex.Matches(_text, "<link=\"?([^\">]*)\"?>")) links.Add(new TMP_LinkInfo { id = m.Groups[1].Value });
-            textInfo = new TMP_TextInfo { lineInfo = lines.ToArray(), lineCount = lines.Count, linkInfo = links.ToArray() };
+            textInfo = new TMP_TextInfo { lineInfo = lines.ToArray(), linkInfo = links.ToArray() };
         }
     }
 

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's 2D physics: collider world bounds come from position, scale, size/offset/
-// radius; each physics step moves bodies by velocity, gravity, forces and MovePosition, then sends
+// Stand-in for the Unity engine's 2D physics: box collider world bounds come from position, scale, size and
+// offset; each physics step moves bodies by velocity, gravity, forces and MovePosition, then sends
 // OnTriggerEnter2D/Stay2D/Exit2D for overlapping pairs with a trigger and OnCollisionEnter2D/Exit2D for
 // overlapping solid pairs with a Rigidbody2D. As in the engine, the messages reach disabled scripts too.
 using System;
@@ -9,7 +9,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    public enum ForceMode2D { Force, Impulse }
 
     public static class Physics2D
     {
@@ -75,8 +74,8 @@ namespace UnityEngine
             }
             else
             {
-                SendTo(pair.a, "OnCollision" + phase + "2D", new Collision2D(pair.b, pair.a));
-                SendTo(pair.b, "OnCollision" + phase + "2D", new Collision2D(pair.a, pair.b));
+                SendTo(pair.a, "OnCollision" + phase + "2D", new Collision2D(pair.b));
+                SendTo(pair.b, "OnCollision" + phase + "2D", new Collision2D(pair.a));
             }
         }
 
@@ -101,23 +100,17 @@ namespace UnityEngine
         public RigidbodyType2D bodyType { get; set; }
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public float gravityScale { get; set; } = 1;
-        public float mass { get; set; } = 1;
-        public bool simulated { get; set; } = true;
-        public Vector2 position { get => transform.position; set => transform.position = value; }
-        public float rotation { get => transform.eulerAngles.z; set => transform.eulerAngles = new Vector3(0, 0, value); }
+        public Vector2 position => transform.position;
 
         internal override void OnAdded() => Physics2D.Touch();
         public void MovePosition(Vector2 p) => moveTarget = p;
-        public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (mode == ForceMode2D.Impulse) velocity += f / mass; else force += f;
-        }
+        public void AddForce(Vector2 f) => force += f;
 
         internal void Step(float dt)
         {
-            if (!simulated || bodyType == RigidbodyType2D.Static) return;
+            if (bodyType == RigidbodyType2D.Static) return;
             if (bodyType == RigidbodyType2D.Dynamic)
-                velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
+                velocity += (Physics2D.gravity * gravityScale + force) * dt;
             force = Vector2.zero;
             var z = transform.position.z;
             Vector2 p = moveTarget ?? (Vector2)transform.position + velocity * dt;
@@ -137,8 +130,6 @@ namespace UnityEngine
         Vector2 Center => transform.TransformPoint(offset);
         Vector2 WorldExtents { get { var s = transform.lossyScale; return Vector2.Scale(Extents, new Vector2(Math.Abs(s.x), Math.Abs(s.y))); } }
         public Bounds bounds => new Bounds(Center, WorldExtents * 2);
-        public bool OverlapPoint(Vector2 p) => bounds.Contains(p);
-
         /// <summary>Fills results with the enabled colliders overlapping this one; returns how many.</summary>
         public int OverlapCollider(ContactFilter2D contactFilter, Collider2D[] results)
         {
@@ -149,33 +140,13 @@ namespace UnityEngine
             return n;
         }
 
-        internal bool Overlaps(Collider2D o)
-        {
-            if (this is CircleCollider2D && o is CircleCollider2D)
-                return (Center - o.Center).magnitude <= WorldExtents.x + o.WorldExtents.x;
-            if (this is CircleCollider2D || o is CircleCollider2D)
-            {
-                var circle = this is CircleCollider2D ? this : o;
-                var box = circle == this ? o : this;
-                var b = box.bounds;
-                var c = circle.Center;
-                var closest = new Vector2(Mathf.Clamp(c.x, b.min.x, b.max.x), Mathf.Clamp(c.y, b.min.y, b.max.y));
-                return (c - closest).magnitude <= circle.WorldExtents.x;
-            }
-            return bounds.Intersects(o.bounds);
-        }
+        internal bool Overlaps(Collider2D o) => bounds.Intersects(o.bounds);
     }
 
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
         internal override Vector2 Extents => size / 2;
-    }
-
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius { get; set; } = 0.5f;
-        internal override Vector2 Extents => new Vector2(radius, radius);
     }
 
     public struct ContactFilter2D
@@ -186,12 +157,7 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        internal Collision2D(Collider2D other, Collider2D self) { collider = other; otherCollider = self; }
+        internal Collision2D(Collider2D other) { collider = other; }
         public Collider2D collider { get; }
-        public Collider2D otherCollider { get; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
-        public Vector2 relativeVelocity => (rigidbody?.velocity ?? Vector2.zero) - (otherCollider.attachedRigidbody?.velocity ?? Vector2.zero);
     }
 }

@@ -9,17 +9,11 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok }
-
     public static class Analytics
     {
         /// <summary>Every event sent, in order, with its data.</summary>
         public static readonly List<(string name, IDictionary<string, object> data)> Events = new List<(string, IDictionary<string, object>)>();
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
-        {
-            Events.Add((customEventName, eventData));
-            return AnalyticsResult.Ok;
-        }
+        public static void CustomEvent(string customEventName, IDictionary<string, object> eventData) => Events.Add((customEventName, eventData));
     }
 }
 
@@ -37,13 +31,12 @@ namespace UnityEngine.Networking
         public override bool isDone => task.IsCompleted;
     }
 
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         public string url { get; }
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         public string error { get; private set; }
-        public long responseCode { get; private set; }
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get; private set; }
 
@@ -59,13 +52,12 @@ namespace UnityEngine.Networking
                 var uri = new Uri(url);
                 if (uri.IsFile)
                 {
-                    if (File.Exists(uri.LocalPath)) { downloadHandler.data = File.ReadAllBytes(uri.LocalPath); responseCode = 200; }
-                    else { isHttpError = true; responseCode = 404; error = "HTTP/1.1 404 Not Found"; }
+                    if (File.Exists(uri.LocalPath)) downloadHandler.data = File.ReadAllBytes(uri.LocalPath);
+                    else { isHttpError = true; error = "HTTP/1.1 404 Not Found"; }
                     return;
                 }
                 using var response = await client.GetAsync(uri);
-                responseCode = (long)response.StatusCode;
-                if (!response.IsSuccessStatusCode) { isHttpError = true; error = "HTTP/1.1 " + responseCode; return; }
+                if (!response.IsSuccessStatusCode) { isHttpError = true; error = "HTTP/1.1 " + (int)response.StatusCode; return; }
                 downloadHandler.data = await response.Content.ReadAsByteArrayAsync();
             }
             catch (Exception e)
@@ -74,8 +66,6 @@ namespace UnityEngine.Networking
                 error = e.Message;
             }
         }
-
-        public void Dispose() { }
     }
 }
 
@@ -96,7 +86,5 @@ namespace UnityEngine.Video
             if (isPrepared) texture = new RenderTexture { name = Path.GetFileName(url) };
         }
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
     }
 }
