@@ -7,8 +7,8 @@ using UnityEngine;
 
 namespace Assets.SimpleAndroidNotifications
 {
-    public enum NotificationIcon { Bell, Brain, Clock, Event, Heart, Message, Star }
-    public enum NotificationExecuteMode { Inexact, Exact, ExactAndAllowWhileIdle }
+    public enum NotificationIcon { Bell, Brain }
+    public enum NotificationExecuteMode { Exact, ExactAndAllowWhileIdle }
 
     public class NotificationParams
     {
