@@ -244,9 +244,11 @@ namespace DG.Tweening
         {
             int n = 0;
             foreach (var t in active.ToArray())
-                if (!t.killed && (Equals(t.id, targetOrId) || Equals(t.target, targetOrId))) { t.Kill(complete); n++; }
+                if (Matches(t, targetOrId)) { t.Kill(complete); n++; }
             return n;
         }
+        static bool Matches(Tween t, object targetOrId) => !t.killed && (Equals(t.id, targetOrId) || Equals(t.target, targetOrId));
+
         public static int KillAll(bool complete = false)
         {
             int n = active.Count;
@@ -258,7 +260,7 @@ namespace DG.Tweening
         public static int Play(object targetOrId) => ForEach(targetOrId, t => t.playing = true);
         static int ForEach(object targetOrId, Action<Tween> a)
         {
-            var l = active.Where(t => !t.killed && (Equals(t.id, targetOrId) || Equals(t.target, targetOrId))).ToList();
+            var l = active.Where(t => Matches(t, targetOrId)).ToList();
             l.ForEach(a);
             return l.Count;
         }

@@ -105,7 +105,7 @@ namespace UnityEngine
         {
             if (type == typeof(RectTransform) || type == typeof(Transform))
             {
-                if (type == typeof(RectTransform) && !(transform is RectTransform)) EngineHost.SwapToRectTransform(this);
+                if (type == typeof(RectTransform)) EngineHost.SwapToRectTransformIfNeeded(this);
                 return transform;
             }
             var c = (Component)Activator.CreateInstance(type, true);

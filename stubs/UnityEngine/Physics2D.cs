@@ -17,12 +17,10 @@ namespace UnityEngine
 
         static Physics2D()
         {
-            EngineHost.PhysicsStep += Step;
             EngineHost.ResetHooks += () => { touching.Clear(); gravity = new Vector2(0, -9.81f); };
         }
-        internal static void Touch() { }
 
-        static void Step(float dt)
+        internal static void Step(float dt)
         {
             var all = EngineHost.AllGameObjects().Where(g => g.activeInHierarchy).ToList();
             foreach (var rb in all.SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList()) rb.Step(dt);
@@ -102,7 +100,6 @@ namespace UnityEngine
         public float gravityScale { get; set; } = 1;
         public Vector2 position => transform.position;
 
-        internal override void OnAdded() => Physics2D.Touch();
         public void MovePosition(Vector2 p) => moveTarget = p;
         public void AddForce(Vector2 f) => force += f;
 
@@ -125,7 +122,6 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
         public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
-        internal override void OnAdded() => Physics2D.Touch();
         internal virtual Vector2 Extents => Vector2.zero;
         Vector2 Center => transform.TransformPoint(offset);
         Vector2 WorldExtents { get { var s = transform.lossyScale; return Vector2.Scale(Extents, new Vector2(Math.Abs(s.x), Math.Abs(s.y))); } }
