@@ -54,7 +54,7 @@ public class WheelPanel : MonoBehaviour
         reward = prizes[sector];
         float sectorAngle = 360f / prizes.Length;
 
-        wheel.DORotate(new Vector3(0, 0, 360 * 5 + sector * sectorAngle), 4f, RotateMode.FastBeyond360).SetEase(Ease.OutQuart).OnComplete(() =>
+        wheel.DORotate(new Vector3(0, 0, 360 * 5 - sector * sectorAngle), 4f, RotateMode.FastBeyond360).SetEase(Ease.OutQuart).OnComplete(() =>
         {
             rewardTextField.text = "x" + reward;
             GameManager.instance.coins += reward;

@@ -418,7 +418,7 @@ public class LevelsL02Tests : GameTest
             for (int i = 0; i < 2; i++)
             {
                 l.tops[i].transform.position = new Vector2(i == 0 ? -400 : 400, 0);
-                SceneObjects.Child(l.tops[i].transform, "muzzle");
+                SceneObjects.Child(l.tops[i].transform, "muzzle").transform.localPosition = new Vector2(60, 0);
                 l.paras[i].position = new Vector2(i * 100 - 50, 400);
                 l.mids[i].position = new Vector2(i * 100 - 50, 0);
                 l.bots[i].position = new Vector2(i * 100 - 50, -400);
@@ -436,6 +436,8 @@ public class LevelsL02Tests : GameTest
 
         PointerDown(level.tops[1]);
         PointerDown(level.tops[1]);
+        Assert.Equal(180, level.tops[1].transform.localEulerAngles.z, 1);
+        Assert.Equal(340, level.tops[1].transform.GetChild(0).position.x, 1);
         Click(level.btn);
         EngineHost.RunSeconds(0.6f);
         Assert.True(level.fx.activeSelf);

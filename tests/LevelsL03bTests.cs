@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -302,24 +303,31 @@ public class LevelsL03bTests : GameTest
     }
 
     [Fact]
-    public void Level337TheThreeWalkersArriveIfKeptApartOtherwiseTheLevelReloads()
+    public void Level337AStoneHoldsAWalkerUntilTheOthersPassOtherwiseTheLevelReloads()
     {
-        bool firstTry = true;
         OpenLevel<Level337>(337, () => SceneObjects.Make<Level337>(null, l =>
         {
             l.targets[0].position = new Vector2(0, 0);
             l.targets[1].position = new Vector2(400, 0);
-            float[] starts = firstTry ? new[] { -200f, -250f, -1000f } : new[] { -200f, -600f, -1000f };
-            for (int i = 0; i < 3; i++) { Box(l.humans[i].gameObject.AddComponent<TriggerEmitter>(), new Vector2(starts[i], 0), 40, trigger: true); l.humans[i].name = "human" + i; }
+            var starts = new[] { new Vector2(-300, 0), new Vector2(0, -300), new Vector2(-1400, 0) };
+            for (int i = 0; i < 3; i++) { Box(l.humans[i].gameObject.AddComponent<TriggerEmitter>(), starts[i], 40, trigger: true); l.humans[i].name = "human" + i; }
+            Box(l.stones[0], new Vector2(0, -500), 40);
+            l.stones[0].name = "item";
+            // The walkers and the stones, redrawn by height every frame.
+            l.items = new List<RectTransform>(l.humans) { (RectTransform)l.stones[0].transform };
             l.speed = 400;
         }, ("humans", 3), ("targets", 2), ("stones", 1)));
-        EngineHost.RunSeconds(0.5f);
-        Assert.Equal(1, Marks("wrongPrefab"));
-        firstTry = false;
-        EngineHost.RunSeconds(3);
         var level = Object.FindObjectOfType<Level337>();
-        EngineHost.RunSeconds(2.8f);
-        Assert.Equal(2, level.coun);
+        EngineHost.RunSeconds(0.8f);
+        Assert.Equal(1, Marks("wrongPrefab"));
+        for (var first = level; level == first; level = Object.FindObjectOfType<Level337>()) EngineHost.Frame();
+        // The stone is dragged up over the second walker and ends a little above it, so the two swap draw order.
+        Drag(level.stones[0], new Vector2(0, -250));
+        Vector2 held = level.humans[1].anchoredPosition;
+        EngineHost.RunSeconds(1.8f);
+        Assert.Equal(held, level.humans[1].anchoredPosition);
+        Assert.Equal(1, level.coun);
+        Drag(level.stones[0], new Vector2(300, -250));
         AssertWon(337);
     }
 

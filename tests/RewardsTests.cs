@@ -195,24 +195,30 @@ public class RewardsTests : GameTest
     }
 
     [Fact]
-    public void WheelSpinsAfterTheAdPaysItsPrizeAndGoesOn()
+    public void WheelSpinsAfterTheAdPaysThePrizeUnderThePointerAndGoesOn()
     {
         EngineHost.RegisterScene("WheelScreen", () => SceneObjects.Make<WheelPanel>());
-        Game.currentLevel = 2;
-        Game.OpenWheelScene();
-        EngineHost.RunFrames(2);
-        var wheel = WheelPanel.instance;
+        int coins = 50;
+        // Sectors 0 and 3 stop under the pointer whichever way the wheel turns, so spin a few times.
+        for (int spin = 0; spin < 8; spin++)
+        {
+            Game.currentLevel = 2;
+            Game.OpenWheelScene();
+            EngineHost.RunFrames(2);
+            var wheel = WheelPanel.instance;
 
-        Click(wheel.spinButton);
-        EngineHost.RunSeconds(4.2f);
-        int prize = wheel.reward;
-        Assert.Contains(prize, wheel.prizes);
-        Assert.Equal(50 + prize, Game.coins);
-        Assert.Equal("x" + prize, wheel.rewardTextField.text);
-        int sector = Array.IndexOf(wheel.prizes, prize);
-        Assert.Equal(sector * 360f / wheel.prizes.Length, wheel.wheel.localEulerAngles.z, 1);
-        EngineHost.RunSeconds(1.1f);
-        Assert.Equal("Level" + Game.currentLanguageLevelList[3], Scene);
+            Click(wheel.spinButton);
+            EngineHost.RunSeconds(4.2f);
+            int prize = wheel.reward;
+            coins += prize;
+            Assert.Equal(coins, Game.coins);
+            Assert.Equal("x" + prize, wheel.rewardTextField.text);
+            float sectorAngle = 360f / wheel.prizes.Length;
+            int underPointer = (int)Math.Round((360 - wheel.wheel.localEulerAngles.z) / sectorAngle) % wheel.prizes.Length;
+            Assert.Equal(wheel.prizes[underPointer], prize);
+            EngineHost.RunSeconds(1.1f);
+            Assert.Equal("Level" + Game.currentLanguageLevelList[3], Scene);
+        }
     }
 
     static ShopPanel OpenShop()

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's 2D physics: box collider world bounds come from position, scale, size and
 // offset; each physics step moves bodies by velocity, gravity, forces and MovePosition, then sends
 // OnTriggerEnter2D/Stay2D/Exit2D for overlapping pairs with a trigger and OnCollisionEnter2D/Exit2D for
-// overlapping solid pairs with a Rigidbody2D. As in the engine, the messages reach disabled scripts too.
+// overlapping solid pairs with a Rigidbody2D; a pair keeps one order by instance id, so a sibling reorder is no
+// new contact. As in the engine, the messages reach disabled scripts too.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,7 +36,7 @@ namespace UnityEngine
                     if (a.gameObject == b.gameObject) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!trigger && a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
-                    if (a.Overlaps(b)) now.Add((a, b));
+                    if (a.Overlaps(b)) now.Add(a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a));
                 }
             foreach (var pair in now)
                 Notify(pair, touching.Contains(pair) ? "Stay" : "Enter");
