@@ -95,8 +95,7 @@ public class CrossPromoController : MonoBehaviour
     }
 
     /// <summary>
-    /// Requests the list for the device language and, if the HTTPS request fails, retries once over
-    /// HTTP; a failed HTTP attempt stops there.
+    /// Requests the list for the device language over HTTPS; a failed request leaves the lists empty.
     /// </summary>
     IEnumerator _ReadGameFile(string serverURL)
     {
@@ -171,19 +170,14 @@ public class CrossPromoController : MonoBehaviour
             filename = serverURL + remoteGameFilename + ".txt";
         }
 
-        UnityWebRequest www = UnityWebRequest.Get(filename);
+        using UnityWebRequest www = UnityWebRequest.Get(filename);
 
         yield return www.SendWebRequest();
 
         if (www.isNetworkError || www.isHttpError)
         {
+            // The list is never fetched again over plain HTTP, where it could be altered on the way.
             Debug.Log(www.error);
-
-            // Prevents an endless retry loop once the HTTP attempt has failed too.
-            if (serverURL != serverURLHttp)
-            {
-                StartCoroutine(_ReadGameFile(serverURLHttp));
-            }
         }
         else
         {
@@ -261,7 +255,7 @@ public class CrossPromoController : MonoBehaviour
         {
             if (!File.Exists(VideoClipLocalURL[i]))
             {
-                UnityWebRequest www = UnityWebRequest.Get(VideoClipRemoteURL[i]);
+                using UnityWebRequest www = UnityWebRequest.Get(VideoClipRemoteURL[i]);
 
                 yield return www.SendWebRequest();
 

@@ -146,9 +146,7 @@ public class DailyGiftPanel : MonoBehaviour
         rectTransform.anchorMin = Vector2.zero;
         rectTransform.anchorMax = Vector2.one;
         rectTransform.offsetMin = Vector2.zero;
-        // offsetMax is one, not zero, so the panel runs one unit past the parent's top right
-        // corner.
-        rectTransform.offsetMax = Vector2.one;
+        rectTransform.offsetMax = Vector2.zero;
 
         costTextField.text = "X " + cost.ToString();
     }

@@ -103,7 +103,7 @@ public class GDPRManager : MonoBehaviour
     /// </summary>
     public async static Task<JToken> GetCountryInfoFromIp()
     {
-        WebClient wc = new WebClient();
+        using WebClient wc = new WebClient();
         var result = await wc.DownloadStringTaskAsync(countryLookupUrl);
 
         return JToken.Parse(result);

@@ -274,9 +274,9 @@ public class GameManager : MonoBehaviour
         // PlayerPrefs.
         coins = PlayerPrefs.GetInt("coins", 50);
         bonusCounter = -2;
-        InitLevelList();
-
         currentLevel = PlayerPrefs.GetInt("currentLevel", 0);
+
+        InitLevelList();
 
     }
 
@@ -607,8 +607,8 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public static void Quit()
     {
-        AndroidJavaClass unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity");
         activity.Call<bool>("moveTaskToBack", true);
     }
 
@@ -624,8 +624,8 @@ public class GameManager : MonoBehaviour
     {
         NotificationController.SetNotification();
 
-        // Every pause and resume moves the daily gift to one day from now.
-        SetDailyGiftTomorrow();
+        // Every pause moves the daily gift to one day from now; a resume first checks whether it is due.
+        if (pause) SetDailyGiftTomorrow();
 
         if (!pause)
         {

@@ -83,7 +83,7 @@ public class GiftPanel : MonoBehaviour
         rectTransform.anchorMin = Vector2.zero;
         rectTransform.anchorMax = Vector2.one;
         rectTransform.offsetMin = Vector2.zero;
-        rectTransform.offsetMax = Vector2.one;
+        rectTransform.offsetMax = Vector2.zero;
 
 
         costTextField.text = "X " + cost;

@@ -58,9 +58,8 @@ public class LocalizeMe : MonoBehaviour
         }
         else if (itemType == ItemType.customWithLevel)
         {
-            // Here customKey is the format string itself, not a key, so {0} is replaced by the
-            // puzzle number directly.
-            Strings.SetText(_text, string.Format(customKey, _puzzleNumber));
+            // The text under customKey is a format string whose {0} is replaced by the puzzle number.
+            Strings.SetText(_text, string.Format(Strings.cur[customKey], _puzzleNumber));
         }
         else if (itemType == ItemType.custom)
         {

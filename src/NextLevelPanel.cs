@@ -28,6 +28,7 @@ public class NextLevelPanel : MonoBehaviour
     [SerializeField] private GameObject removeAdsButton;
 
     private bool shareClicked;
+    private bool nextClicked;
 
     void Start()
     {
@@ -37,6 +38,7 @@ public class NextLevelPanel : MonoBehaviour
         nextButton.onClick.AddListener(() =>
         {
             nextButton.interactable = false;
+            nextClicked = true;
             AudioManager.instance.PlaySound(AudioManager.SoundType.buttonClick);
 
             GoToNextLevel();
@@ -143,8 +145,8 @@ public class NextLevelPanel : MonoBehaviour
             }
         }
 
-        // Runs on every pause and resume, re-enabling Next even after it was pressed.
-        nextButton.interactable = true;
+        // Runs on every pause and resume; Next stays locked once it was pressed.
+        nextButton.interactable = !nextClicked;
     }
 
     private void OnDestroy()

@@ -124,7 +124,7 @@ public class NotificationBulbGiftPanel : MonoBehaviour
         rt.anchorMin = Vector2.zero;
         rt.anchorMax = Vector2.one;
         rt.offsetMin = Vector2.zero;
-        rt.offsetMax = Vector2.one;
+        rt.offsetMax = Vector2.zero;
 
         costTextField.text = "X " + cost;
     }

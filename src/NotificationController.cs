@@ -198,10 +198,9 @@ public static class NotificationController
     {
         DateTime _today = DateTime.Today;
 
-        // After 18:59 (Hour > 18) the search starts tomorrow, so a Saturday evening call targets
-        // the next week. Between 18:55 and 18:59 on a Saturday, today's 18:55 is returned, which
-        // has already passed, so the delay is negative.
-        if (DateTime.Now.Hour > 18)
+        // From 18:55 on the search starts tomorrow, so a Saturday evening call targets the next
+        // week and the delay is never negative.
+        if (DateTime.Now >= _today.AddHours(18).AddMinutes(55))
         {
             _today = _today.AddDays(1);
         }

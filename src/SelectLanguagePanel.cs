@@ -55,7 +55,7 @@ public class SelectLanguagePanel : MonoBehaviour
         rt.anchorMin = Vector2.zero;
         rt.anchorMax = Vector2.one;
         rt.offsetMin = Vector2.zero;
-        rt.offsetMax = Vector2.one;
+        rt.offsetMax = Vector2.zero;
 
         // Each button switches to its own language. Its image shows only on the current language,
         // which marks the selection.

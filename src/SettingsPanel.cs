@@ -183,13 +183,13 @@ public class SettingsPanel : MonoBehaviour
         string body = MyEscapeURL(string.Format(Strings.cur["settings_email_text"], SystemInfo.deviceModel,
             SystemInfo.operatingSystem, Application.version));
         // Subject and body are escaped separately, so the '?' and '&' that join them stay
-        // unescaped.
+        // unescaped while any '&', '?' or '#' inside them is escaped.
         Application.OpenURL("mailto:" + email + "?subject=" + subject + "&body=" + body);
     }
 
     private string MyEscapeURL(string url)
     {
-        return Uri.EscapeUriString(url);
+        return Uri.EscapeDataString(url);
     }
 
     /// <summary>

@@ -56,7 +56,7 @@ public class ShowHintPanel : MonoBehaviour
         rectTransform.anchorMin = Vector2.zero;
         rectTransform.anchorMax = Vector2.one;
         rectTransform.offsetMin = Vector2.zero;
-        rectTransform.offsetMax = Vector2.one;
+        rectTransform.offsetMax = Vector2.zero;
     }
     
     /// <summary>

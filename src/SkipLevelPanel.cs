@@ -67,7 +67,7 @@ public class SkipLevelPanel : MonoBehaviour
         rectTransform.anchorMin = Vector2.zero;
         rectTransform.anchorMax = Vector2.one;
         rectTransform.offsetMin = Vector2.zero;
-        rectTransform.offsetMax = Vector2.one;
+        rectTransform.offsetMax = Vector2.zero;
         // The label is set once, so a change in VIP status afterwards is not shown until the next
         // Start.
         costTextField.text = "X" + cost;

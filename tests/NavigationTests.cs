@@ -221,6 +221,12 @@ public class NavigationTests : GameTest
         var mapped = new TMP_FontAsset();
         Game.fontMaps[Game.fontsregular[Strings.Language.EN]] = new GameManager.FontMaterial { font = mapped };
         var plain = SceneObjects.Make<TextMeshProUGUI>(canvas, t => t.gameObject.AddComponent<LocalizeMe>().itemType = LocalizeMe.ItemType.fontOnly);
+        var withLevel = SceneObjects.Make<TextMeshProUGUI>(canvas, t =>
+        {
+            var l = t.gameObject.AddComponent<LocalizeMe>();
+            l.itemType = LocalizeMe.ItemType.customWithLevel;
+            l.customKey = "level_title";
+        });
 
         GameObject enObject = null, cnsObject = null;
         Transform item = null, enPos = null;
@@ -245,6 +251,7 @@ public class NavigationTests : GameTest
         Assert.Equal("Level 3", title.text);
         Assert.Equal("Question " + Game.currentLevelLocal, question.text);
         Assert.Equal("Purchased", bold.text);
+        Assert.Equal("Level " + Game.currentLevelLocal, withLevel.text);
         Assert.Same(Game.fontsBold[Strings.Language.EN], bold.font);
         Assert.Same(mapped, plain.font);
         Assert.Equal(FontStyles.Bold, plain.fontStyle);

@@ -123,6 +123,13 @@ public class RewardsTests : GameTest
         Click(panel.Field<Button>("adButton"));
         EngineHost.RunSeconds(2.5f);
         Assert.Equal(110, Game.coins);
+
+        EngineHost.RunSeconds(1f);
+        Assert.False(DailyGiftPanel.isOpened);
+        EngineHost.Pause(true);
+        PlayerPrefsExtended.SetDateTime("give_daily_gift_at", DateTime.Now.AddMinutes(-1)); // a day and more in the background
+        EngineHost.Pause(false);
+        Assert.True(DailyGiftPanel.isOpened);
     }
 
     [Fact]

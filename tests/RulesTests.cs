@@ -30,6 +30,12 @@ public class RulesTests : GameTest
         Game.currentLevel = 4;
         Game.LevelPassed();
         Assert.False(Game.IsLevelSkipped(4));
+
+        PlayerPrefs.SetInt("currentLevel", 5000);
+        UnityEngine.Object.DestroyImmediate(Game.gameObject);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("StartScreen");
+        EngineHost.RunFrames(2);
+        Assert.Equal(Game.currentLanguageLevelList.Last(), Game.currentLevelLocal);
     }
 
     [Fact]

@@ -88,7 +88,7 @@ public class ServicesTests : GameTest
         Assert.Equal(175, Game.coins);
 
         settings.SendEmail();
-        Assert.StartsWith("mailto:support@samplepuzzle.example?subject=FEEDBACK/SUGGESTION%20for%20", EngineHost.OpenedUrls.Last());
+        Assert.StartsWith("mailto:support@samplepuzzle.example?subject=FEEDBACK%2FSUGGESTION%20for%20", EngineHost.OpenedUrls.Last());
         Assert.Contains("&body=", EngineHost.OpenedUrls.Last());
         Click(settings.privacyPolicyButton);
         Click(settings.termsOfUseButton);
@@ -239,7 +239,7 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void CrossPromotionLoadsTheListOverHttpAfterHttpsFailsAndShowsTheNextGame()
+    public void CrossPromotionLoadsTheListOverHttpsOnlyAndShowsTheNextGame()
     {
         string server = Path.Combine(Path.GetTempPath(), "promo-server-" + Guid.NewGuid());
         Directory.CreateDirectory(server);
@@ -251,6 +251,12 @@ public class ServicesTests : GameTest
         UnityEngine.Object.DestroyImmediate(CrossPromoController.instance);
         var controller = SceneObjects.Make<CrossPromoController>(null, c => c.Set("remoteGameFilename", "list").Set("serverURLHttps", url + "missing/")
             .Set("serverURLHttp", url).Set("serverVideoURLHttps", url));
+        for (int i = 0; i < 50; i++) { EngineHost.Frame(); System.Threading.Thread.Sleep(5); }
+        Assert.Null(controller.Names); // a failed HTTPS fetch is not repeated over HTTP
+
+        UnityEngine.Object.DestroyImmediate(controller);
+        controller = SceneObjects.Make<CrossPromoController>(null, c => c.Set("remoteGameFilename", "list").Set("serverURLHttps", url)
+            .Set("serverVideoURLHttps", url));
         RunUntil(() => controller.Names != null && controller.VideoClipLocalURL.All(File.Exists));
 
         Assert.Equal(new[] { "Game One", "Game Two" }, controller.Names);

@@ -154,13 +154,14 @@ namespace UnityEngine
     // ---------------- Android ----------------
 
     /// <summary>Java calls made on the device; here each call is recorded and answers a plain value.</summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         readonly string className;
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
         static string Args(object[] args) => string.Join(", ", args.Select(a => Convert.ToString(a, CultureInfo.InvariantCulture)));
         public void Call(string methodName, params object[] args) => EngineHost.AndroidCalls.Add($"{methodName}({Args(args)})");
         public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default; }
+        public void Dispose() { }
         public T GetStatic<T>(string fieldName)
         {
             if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T))) return (T)Activator.CreateInstance(typeof(T), className + "." + fieldName, new object[0]);
