@@ -36,7 +36,7 @@ public class DoTweenRandomShake : MonoBehaviour
     void Shake()
     {
         // The id lets other code stop the loop with DOTween.Kill(id).
-        rt.DOShakePosition(duration, strength, vibrato, randomness).SetId(id)
+        rt.DOShakePosition(duration, strength, vibrato, randomness).SetEase(ease).SetId(id)
             .OnComplete(Shake);
     }
 }

@@ -69,7 +69,7 @@ public class DraggableItemV2 : UnityEngine.EventSystems.EventTrigger {
 	Vector2 fingerPos {
 		get {
 			if (supportMultiTouch) {
-				return Input.GetTouch (pointerId).position;
+				return System.Array.Find (Input.touches, touch => touch.fingerId == pointerId).position;
 			} else {
 				return Input.mousePosition;
 			}
@@ -236,11 +236,10 @@ public class DraggableItemV2 : UnityEngine.EventSystems.EventTrigger {
 	void OnDrawGizmos() {
 		if (constrainPosition && constaintsRect != null) {
 			canvas = GameObject.Find ("Canvas").transform;
-			// Recomputes constrantsRect2 with the world-space sizing, overwriting the value set in
-			// Start.
-			constrantsRect2 = new Rect(constaintsRect.position, constaintsRect.sizeDelta * canvas.localScale);
+			// Draws with the world-space sizing and leaves constrantsRect2, set in Start, as it is.
+			Rect gizmoRect = new Rect(constaintsRect.position, constaintsRect.sizeDelta * canvas.localScale);
 			Gizmos.color = Color.green;
-			Gizmos.DrawWireCube (constaintsRect.transform.position, constrantsRect2.size);
+			Gizmos.DrawWireCube (constaintsRect.transform.position, gizmoRect.size);
 		}
 	}
 

@@ -52,7 +52,8 @@ public class Level30_truck : MonoBehaviour
                 var factor = Vector2.Distance(touchZero.position, touchOne.position) / initialFingersDistance;
                 transform.localScale = new Vector3(
                     Mathf.Clamp(initialScale.x * factor, scaleMin, scaleMax),
-                    Mathf.Clamp(initialScale.y * factor, scaleMin, scaleMax)
+                    Mathf.Clamp(initialScale.y * factor, scaleMin, scaleMax),
+                    initialScale.z
                     );
             }
         }

@@ -93,6 +93,8 @@ public class Level312 : MonoBehaviour
                     if(kaps[i].sprite != kapClosed && touches[i] != null)
                     {
                         int curInd = i;
+                        // A ghost touching several jars is caught by the first one only.
+                        for (int j = i + 1; j < kaps.Length; j++) if (touches[j] == touches[i]) touches[j] = null;
                         DOTween.Kill(touches[i]);
                         touches[i].GetComponent<Image>().color = Color.white;
                         AudioManager.instance.Play(catchSound);

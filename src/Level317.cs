@@ -25,9 +25,9 @@ public class Level317 : MonoBehaviour
             TriggerEmitter item = items[i];
             items[i].OnTriggerEnter2d.AddListener((coll) =>
             {
-                // A negative slot marks an item mid-swap; such contacts are ignored.
+                // A negative slot marks an item mid-swap; no contact swaps while one slides.
                 if (poses[item.gameObject] < 0) return;
-                if (poses[coll.gameObject] < 0) return;
+                if (poses.ContainsValue(-1)) return;
                 // Only the dragged item initiates a swap, otherwise both emitters would swap the
                 // pair twice.
                 if (!item.GetComponent<DraggableItemV2>().dragging) return;
@@ -35,18 +35,18 @@ public class Level317 : MonoBehaviour
                 int swapi1 = poses[coll.gameObject];
                 int swapi2 = poses[item.gameObject];
 
-                // Both items are briefly marked -1 before taking the swapped slots, so the
-                // dictionary never holds the same index twice on purpose.
+                // The item hit stays marked -1 until it reaches its new slot; the dragger takes its
+                // new slot at once.
                 poses[item.gameObject] = poses[coll.gameObject] = -1;
 
                 poses[item.gameObject] = swapi1;
-                poses[coll.gameObject] = swapi2;
 
                 slideAudio.Play();
                 // The item hit moves into the dragger's old slot; the dragger snaps to its new
                 // slot when released.
                 coll.GetComponent<RectTransform>().DOAnchorPos(positions[swapi2], 0.5f).OnComplete(()=>
                 {
+                    poses[coll.gameObject] = swapi2;
                     CheckWin();
                 });
             });

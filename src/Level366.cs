@@ -28,21 +28,21 @@ public class Level366 : LevelBase
                 
                 if (poses[curItem.gameObject] < 0)
                     return;
-                if (poses[coll.gameObject] < 0)
+                if (poses.ContainsValue(-1))
                     return;
                 if (!curItem.GetComponent<DraggableItemV2>().dragging)
                     return;
                 int swapInd = poses[coll.gameObject];
                 int dragInd = poses[curItem.gameObject];
-                // Index -1 marks both items as busy, so a second overlap cannot swap them again
-                // mid-swap.
+                // Index -1 marks the sliding item as busy until it reaches its new slot, so no second
+                // swap starts mid-swap; the dragged item takes its new slot at once.
                 poses[curItem.gameObject] = poses[coll.gameObject] = -1;
                 poses[curItem.gameObject] = swapInd;
-                poses[coll.gameObject] = dragInd;
                 swipeAudio.Play();
                 // Only the item under the finger slides to the dragged item's old slot; the
                 // dragged item goes to its new slot on release.
                 coll.GetComponent<RectTransform>().DOAnchorPos(positions[dragInd],.5f).OnComplete(()=>{
+                    poses[coll.gameObject] = dragInd;
                     CheckWin();
                 });
                 

@@ -24,14 +24,14 @@ public class Level373 : LevelBase
             var item = items[i];
             items[i].OnTriggerEnter2d.AddListener((coll) =>
             {
-                // Swaps are skipped when either side is mid-swap or the item isn't the one being
+                // Swaps are skipped while an item is mid-swap or when the item isn't the one being
                 // dragged. This stops both triggers from firing the same swap twice.
                 if (poses[item.gameObject] < 0)
                 {
                     return;
                 }
 
-                if (poses[coll.gameObject] < 0)
+                if (poses.ContainsValue(-1))
                 {
                     return;
                 }
@@ -44,18 +44,17 @@ public class Level373 : LevelBase
                 int poseC = poses[coll.gameObject];
                 int poseS = poses[item.gameObject];
 
-                // This line briefly marks both items as busy, but the next two lines overwrite
-                // both entries straight away. As a result the swap itself is immediate, and only
-                // the other item animates into its new slot.
+                // Both items are marked busy; the dragged item takes its new slot at once, and the
+                // other item stays busy until it has animated into its new slot.
                 poses[item.gameObject] = poses[coll.gameObject] = -1;
 
                 poses[item.gameObject] = poseC;
-                poses[coll.gameObject] = poseS;
                 
                 swipeAudio.Play();
                 
                 coll.GetComponent<RectTransform>().DOAnchorPos(positions[poseS], 0.5f).OnComplete(() =>
                 {
+                    poses[coll.gameObject] = poseS;
                     CheckWin();
                 });
             });

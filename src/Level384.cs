@@ -52,7 +52,8 @@ public class Level384 : LevelBase
 
         arm.onPress.AddListener(() =>
         {
-            // Locked until the reset one second later, so a spin cannot overlap another spin.
+            // Locked until the reset one second later, so a spin cannot overlap another spin; after
+            // the win it stays locked.
             arm.interactable = false;
 
             arm.transform.DORotate(new Vector3(0, 0, -45), 0.3f).SetLoops(2, LoopType.Yoyo).OnComplete(() =>
@@ -96,7 +97,7 @@ public class Level384 : LevelBase
                     items2[_i].rectTransform.anchoredPosition = items1[_i].rectTransform.anchoredPosition.Set(y: y1);
                 }
 
-                arm.interactable = true;
+                arm.interactable = !over;
             });
         });
         

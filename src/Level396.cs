@@ -61,7 +61,7 @@ public class Level396 : LevelBase
 
                 // The win check runs after the rotation finishes, so the second bone's tween is
                 // the one that triggers Win.
-                if (bone2Done)
+                if (bone2Done && !DOTween.IsTweening(bone2.transform))
                 {
                     over = true;
                     face1.ReplaceWith(face2);
@@ -79,7 +79,7 @@ public class Level396 : LevelBase
                 if (over)
                     return;
 
-                if (bone1Done)
+                if (bone1Done && !DOTween.IsTweening(bone1.transform))
                 {
                     over = true;
                     face1.ReplaceWith(face2);

@@ -34,7 +34,7 @@ public class Level50 : MonoBehaviour {
                 var scale = Vector2.Distance(a.position, b.position) / initialFingersDistance;
                 // Each axis is clamped to 0.3–1, so the items can only shrink from full size,
                 // never grow past it.
-                items.localScale = new Vector3(Mathf.Clamp(initialScale.x*scale, scaleMin, scaleMax), Mathf.Clamp(initialScale.y*scale, scaleMin, scaleMax));
+                items.localScale = new Vector3(Mathf.Clamp(initialScale.x*scale, scaleMin, scaleMax), Mathf.Clamp(initialScale.y*scale, scaleMin, scaleMax), initialScale.z);
             }
         }    
     }

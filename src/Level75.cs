@@ -11,8 +11,9 @@ public class Level75 : MonoBehaviour
     {
         foreach (var i in iAll)
         {
-            // Touching any one trigger solves the level. The emitter that fired is hidden.
+            // Touching any one trigger solves the level, once. The emitter that fired is hidden.
             i.OnTriggerEnter2d.AddListener((coll) => {
+                if (babyHappy.activeSelf) return;
                 babyCry.SetActive(false);
                 babyHappy.SetActive(true);
                 i.gameObject.SetActive(false);

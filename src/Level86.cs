@@ -68,9 +68,8 @@ public class Level86 : MonoBehaviour
         {
             foreach (var z in zombies)
             {
-                // Each zombie closes a fraction of the gap every frame, so it slows down as it
-                // nears the guy; with speed 200, a frame longer than 5 ms overshoots.
-                z.transform.position += (guy.transform.position - z.position) * Time.deltaTime * zombieSpeed;
+                // Each zombie walks toward the guy at zombieSpeed units a second and stops on him.
+                z.transform.position = Vector3.MoveTowards(z.position, guy.transform.position, Time.deltaTime * zombieSpeed);
             }
         }
     }

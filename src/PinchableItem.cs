@@ -42,7 +42,8 @@ public class PinchableItem : EventTrigger
                 var scaleFactor = currentFingersDistance / initialFingersDistance;
                 transform.localScale = new Vector3(
                     Mathf.Clamp(initialScale.x * scaleFactor, scaleMin, scaleMax),
-                    Mathf.Clamp(initialScale.y * scaleFactor, scaleMin, scaleMax));
+                    Mathf.Clamp(initialScale.y * scaleFactor, scaleMin, scaleMax),
+                    initialScale.z);
             }
         }
     }

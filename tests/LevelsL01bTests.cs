@@ -40,7 +40,12 @@ public class LevelsL01bTests : GameTest
         DraggableItemV2 toy = null;
         OpenLevel<Level75>(75, () =>
         {
-            level = SceneObjects.Make<Level75>(null, l => { l.babyHappy.SetActive(false); Box(l.iAll[1], new Vector2(0, 400), trigger: true); }, ("iAll", 2));
+            level = SceneObjects.Make<Level75>(null, l =>
+            {
+                l.babyHappy.SetActive(false);
+                Box(l.iAll[0], new Vector2(300, 400), trigger: true);
+                Box(l.iAll[1], new Vector2(0, 400), trigger: true);
+            }, ("iAll", 2));
             toy = Piece(level.transform, new Vector2(0, -400));
         });
         level.iAll[1].enabled = false;
@@ -51,6 +56,9 @@ public class LevelsL01bTests : GameTest
         Drag(toy, new Vector2(0, 400));
         Assert.True(level.babyHappy.activeSelf);
         Assert.False(level.iAll[1].gameObject.activeSelf);
+        Drag(toy, new Vector2(300, 400)); // the other trigger, once the baby is happy
+        EngineHost.RunSeconds(1.1f);
+        Assert.Equal(1, Marks("correctPrefab"));
         AssertWon(75);
     }
 
@@ -308,7 +316,6 @@ public class LevelsL01bTests : GameTest
         var level = OpenLevel<Level86>(86, l =>
         {
             l.gameObject.AddComponent<AudioSource>();
-            l.zombieSpeed = 0.5f;
             l.guy.gameObject.AddComponent<DraggableItemV2>();
             Box(l.guy, Vector2.zero, 40, trigger: true);
             Box(l.zombies[0], new Vector2(-400, 0), tag: "Enemy");
@@ -319,7 +326,7 @@ public class LevelsL01bTests : GameTest
         Assert.Equal(Vector3.zero, level.guy.transform.position);
         Assert.Equal(new Vector3(-400, 0), level.zombies[0].position);
         Drag(level.guy, new Vector2(0, 600));
-        Assert.True(level.zombies[0].position.x > -400);
+        Assert.InRange(level.zombies[0].position.x, -399f, -350f); // the zombie walks toward the guy
         AssertWon(86);
     }
 

@@ -338,7 +338,7 @@ public class LevelsL02Tests : GameTest
         Drag(level.item, new Vector2(0, -400));
 
         Pinch(level.item, 50, 80);
-        Assert.Equal(1.5f, level.item.transform.localScale.x, 3);
+        Assert.Equal(new Vector3(1.5f, 1.5f, 1), level.item.transform.localScale);
         EngineHost.Frame();
         Assert.True(level.target.enabled);
         Drag(level.item, new Vector2(0, 300));

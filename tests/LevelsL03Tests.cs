@@ -1,6 +1,7 @@
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -23,10 +24,13 @@ public class LevelsL03Tests : GameTest
         Assert.Equal(new Vector2(-200, -150), level.eyeBtnLeft.anchoredPosition);
         EngineHost.Frame();
         Assert.Equal(150, level.eyeLidLeft.sizeDelta.y);
-        EngineHost.SetMouse(level.eyeBtnLeft.position, true);
-        PointerDown(level.eyeBtnLeft);
-        EngineHost.SetMouse(new Vector2(-200, -5), true);
+        // A second finger opens the left eye and keeps it open after the first finger lifts.
+        level.eyeBtnLeft.GetComponent<DraggableItemV2>().supportMultiTouch = true;
+        EngineHost.SetTouches(new Touch { fingerId = 0, position = new Vector2(0, -600) }, new Touch { fingerId = 1, position = level.eyeBtnLeft.position });
+        ExecuteEvents.Execute(level.eyeBtnLeft.gameObject, new PointerEventData(EventSystem.current) { position = level.eyeBtnLeft.position, pointerId = 1 }, ExecuteEvents.pointerDownHandler);
+        EngineHost.SetTouches(new Touch { fingerId = 1, position = new Vector2(-200, -5) });
         EngineHost.RunFrames(2);
+        Assert.Equal(new Vector2(-200, -5), level.eyeBtnLeft.anchoredPosition);
         Drag(level.eyeBtnR, new Vector2(200, -5));
         Assert.False(level.sllePFX.activeSelf);
         AssertWon(298);

@@ -247,6 +247,7 @@ namespace DG.Tweening
                 if (Matches(t, targetOrId)) { t.Kill(complete); n++; }
             return n;
         }
+        public static bool IsTweening(object targetOrId) => active.Any(t => Matches(t, targetOrId) && !t.completed);
         static bool Matches(Tween t, object targetOrId) => !t.killed && (Equals(t.id, targetOrId) || Equals(t.target, targetOrId));
 
         public static int KillAll(bool complete = false)
