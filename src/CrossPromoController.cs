@@ -215,7 +215,7 @@ public class CrossPromoController : MonoBehaviour
                     names.Add(lines[1 + (i * 3)]);
                     androidAppBundleID.Add(lines[2 + (i * 3)]);
 
-                    // Videos are always fetched over HTTPS, even when the list came over HTTP.
+                    // Videos are always fetched over HTTPS.
                     videoClipRemoteURL.Add(serverVideoURLHttps + filenameVideo);
                     videoClipLocalURL.Add(localVideoPath);
                 }

@@ -50,7 +50,7 @@ public class DraggableItemV2 : UnityEngine.EventSystems.EventTrigger {
 	Vector2 pos {
 		get {
 			if (canvasScreenSpace) {
-				return (Vector2)mainCam.WorldToScreenPoint (transform.position);
+				return mainCam.WorldToScreenPoint (transform.position);
 			} else {
 				return transform.position;
 			}

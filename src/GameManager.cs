@@ -299,7 +299,6 @@ public class GameManager : MonoBehaviour
 
 
         NotificationController.GetNotificationCallbackData();
-        var callbackData = NotificationController.notificationCallbackData;
 
 
     }
@@ -634,7 +633,6 @@ public class GameManager : MonoBehaviour
         if (!pause)
         {
             NotificationController.GetNotificationCallbackData();
-            var callbackData = NotificationController.notificationCallbackData;
         }
     }
 }

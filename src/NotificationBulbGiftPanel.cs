@@ -186,9 +186,7 @@ public class NotificationBulbGiftPanel : MonoBehaviour
 
         int val = PlayerPrefs.GetInt("day3_gift_text_loop_val", 0);
 
-        string dataToReturn = data[val];
-
-        return dataToReturn;
+        return data[val];
     }
 
     public static string GetNotifTitle()
@@ -203,9 +201,7 @@ public class NotificationBulbGiftPanel : MonoBehaviour
 
         int val = PlayerPrefs.GetInt("day3_gift_text_loop_val", 0);
 
-        string dataToReturn = data[val];
-
-        return dataToReturn;
+        return data[val];
     }
 
     public void Open()

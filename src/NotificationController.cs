@@ -36,11 +36,9 @@ public static class NotificationController
         DateTime _today = DateTime.Today;
         DateTime _notificationTime;
 
-        DateTime _tempDate = DateTime.Now;
-
         int _numOfDaysToAdd = 1;
 
-        if (_tempDate.DayOfWeek == DayOfWeek.Thursday)
+        if (DateTime.Now.DayOfWeek == DayOfWeek.Thursday)
         {
             _notificationTime = _today.AddDays(_numOfDaysToAdd + 1);
             _notificationTime = _notificationTime.AddHours(18);
@@ -89,13 +87,11 @@ public static class NotificationController
 
     private static void SetRepeatNotification()
     {
-        DateTime _today = DateTime.Today;
         // The delay is measured from now to the next Saturday at 18:55 and then repeats every 7
         // days.
         TimeSpan _notificationTime = GetClosestSaturday() - DateTime.Now;
 
-        string _text = "";
-        _text = RemoteConfigController.GetNotificationText();
+        string _text = RemoteConfigController.GetNotificationText();
 
         NotificationParams _notificationParams = new NotificationParams
         {
@@ -185,11 +181,9 @@ public static class NotificationController
     private static void SetNextDayNotification()
     {
         Debug.Log("SetNextDayNotification");
-        string _text = "";
-        DateTime _today = DateTime.Today;
         TimeSpan _notificationTime = GetNextNotificationTime() - DateTime.Now;
 
-        _text = RemoteConfigController.GetNotificationText();
+        string _text = RemoteConfigController.GetNotificationText();
 
         NotificationManager.SendWithAppIcon(_notificationTime, "Brain Test", _text, new Color32(232, 78, 46, 255), NotificationIcon.Brain, false, "next_day_notification");
     }

@@ -11,7 +11,7 @@ public static partial class RemoteConfigController
     public static bool isInited { get; private set; } = false;
 
     private static int showInterstitialAfterLevel = 5;
-    private static Dictionary<Strings.Language, int> showIntertitialAfterLevelLangSpecific =
+    private static Dictionary<Strings.Language, int> showInterstitialAfterLevelLangSpecific =
     new Dictionary<Strings.Language, int>();
     public static int showCrossPromoRatio { get; private set; } = 20;
     public static int showCrossPromoAfterLevel { get; private set; } = 5;
@@ -24,9 +24,9 @@ public static partial class RemoteConfigController
     {
         get
         {
-            if (showIntertitialAfterLevelLangSpecific.ContainsKey(Strings.curLang))
+            if (showInterstitialAfterLevelLangSpecific.ContainsKey(Strings.curLang))
             {
-                return showIntertitialAfterLevelLangSpecific[Strings.curLang];
+                return showInterstitialAfterLevelLangSpecific[Strings.curLang];
             }
             else
             {
@@ -120,14 +120,14 @@ public static partial class RemoteConfigController
             showInterstitialAfterLevel = ConfigManager.appConfig.GetInt("show_interstitial_after_level", showInterstitialAfterLevel);
 
             // Cleared before refilling because Dictionary.Add throws on a duplicate key.
-            showIntertitialAfterLevelLangSpecific.Clear();
+            showInterstitialAfterLevelLangSpecific.Clear();
             rateAfterLevelLangSpecific.Clear();
 
             // Every enum value gets an entry, defaulting to the global value just read; keys use
             // the enum name, such as show_interstitial_after_level_TR.
             foreach (Strings.Language lang in System.Enum.GetValues(typeof(Strings.Language)))
             {
-                showIntertitialAfterLevelLangSpecific.Add(lang, ConfigManager.appConfig.GetInt("show_interstitial_after_level_" + lang, showInterstitialAfterLevel));
+                showInterstitialAfterLevelLangSpecific.Add(lang, ConfigManager.appConfig.GetInt("show_interstitial_after_level_" + lang, showInterstitialAfterLevel));
                 rateAfterLevelLangSpecific.Add(lang, ConfigManager.appConfig.GetInt("rate_level_index_android_" + lang, rateAfterLevel));
             }
         }

@@ -33,7 +33,7 @@ public class RotateableItem : MonoBehaviour
     void Start()
     {
         rt = GetComponent<RectTransform>();
-        canvas = GameObject.Find("Canvas").GetComponent<RectTransform>(); ;
+        canvas = GameObject.Find("Canvas").GetComponent<RectTransform>();
         btn = GetComponent<ButtonExtended>();
         angle = transform.localRotation.eulerAngles.z;
 
