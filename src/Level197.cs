@@ -20,7 +20,7 @@ public class Level197 : MonoBehaviour
 
     int state = 1;
 
-    private bool asd;
+    private bool bucketDropped;
 
     void Start()
     {
@@ -28,8 +28,8 @@ public class Level197 : MonoBehaviour
         {
             // Trigger may fire again while overlapping; the flag makes the bucket drop happen
             // once.
-            if (asd) return;
-            asd = true;
+            if (bucketDropped) return;
+            bucketDropped = true;
             // Releases the drag explicitly before hiding the object so the DraggableItemV2 is not
             // left mid-drag.
             kova.GetComponent<DraggableItemV2>().OnPointerUp(null);

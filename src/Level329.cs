@@ -34,7 +34,7 @@ public class Level329 : MonoBehaviour
                 // it and resets the sprite but keeps timer, so contact time accumulates.
                 un1.ReplaceWith(un2);
 
-                UnAudioCor = StartCoroutine(P());
+                UnAudioCor = StartCoroutine(RepeatUnAudio());
             }
         });
         un.OnTriggerExit2d.AddListener((Collider2D coll) =>
@@ -87,7 +87,7 @@ public class Level329 : MonoBehaviour
         }
 
     }
-    IEnumerator P()
+    IEnumerator RepeatUnAudio()
     {
         // Plays every second until stopped by the exit or the win.
         while (true)

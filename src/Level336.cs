@@ -78,9 +78,9 @@ public class Level336 : MonoBehaviour
                         slots = new List<int>(){0, 1, 2};
                         // A second shuffle picks a distinct delay step k from 0 to 2 for each
                         // item, so delays are 0, 1.5 and 3 seconds.
-                        List<int> aa = new List<int>() {0,1,2};
-                        var k = aa[Random.Range(0, aa.Count)];
-                        aa.Remove(k);
+                        List<int> delaySteps = new List<int>() {0,1,2};
+                        var k = delaySteps[Random.Range(0, delaySteps.Count)];
+                        delaySteps.Remove(k);
                         randomIndex = slots[Random.Range(0, slots.Count)];
                         slots.Remove(randomIndex);
                         items[6].anchoredPosition = places[randomIndex].anchoredPosition;
@@ -91,8 +91,8 @@ public class Level336 : MonoBehaviour
                         {
                             GameManager.WinGame(transform, 0f);
                         });
-                        k = aa[Random.Range(0, aa.Count)];
-                        aa.Remove(k);
+                        k = delaySteps[Random.Range(0, delaySteps.Count)];
+                        delaySteps.Remove(k);
                         randomIndex = slots[Random.Range(0, slots.Count)];
                         slots.Remove(randomIndex);
                         items[7].anchoredPosition = places[randomIndex].anchoredPosition;
@@ -101,8 +101,8 @@ public class Level336 : MonoBehaviour
                         {
                             GameManager.WinGame(transform, 0f);
                         });
-                        k = aa[Random.Range(0, aa.Count)];
-                        aa.Remove(k);
+                        k = delaySteps[Random.Range(0, delaySteps.Count)];
+                        delaySteps.Remove(k);
                         randomIndex = slots[Random.Range(0, slots.Count)];
                         slots.Remove(randomIndex);
                         items[8].anchoredPosition = places[randomIndex].anchoredPosition;

@@ -12,7 +12,7 @@ public class Level37_1 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     private void Start()
     {
         AS = GetComponent<AudioSource>();
-        t = transform.GetChild(0).GetComponent<UnityEngine.UI.Image>();
+        image = transform.GetChild(0).GetComponent<UnityEngine.UI.Image>();
     }
 
     public void OnPointerDown(PointerEventData eventData)
@@ -24,7 +24,7 @@ public class Level37_1 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
         // The tween is stored so OnPointerUp can kill it. Its completion spawns the correct
         // marker, which wins when destroyed, then hides this object.
-        tw = t.DOColor(new Color(1f, 1f, 1f, 0f), 2f).OnComplete(() =>
+        fadeTween = image.DOColor(new Color(1f, 1f, 1f, 0f), 2f).OnComplete(() =>
         {
             var x = Instantiate(GameManager.instance.correctPrefab, transform.parent.position, Quaternion.identity,
                 transform.parent);
@@ -33,8 +33,8 @@ public class Level37_1 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         });
     }
 
-    private UnityEngine.UI.Image t;
-    private Tween tw;
+    private UnityEngine.UI.Image image;
+    private Tween fadeTween;
 
     public void OnPointerUp(PointerEventData eventData)
     {
@@ -45,8 +45,8 @@ public class Level37_1 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
         // Opacity is restored before the kill, so a released hold always leaves the image fully
         // visible.
-        t.color = Color.white;
+        image.color = Color.white;
 
-        tw?.Kill();
+        fadeTween?.Kill();
     }
 }

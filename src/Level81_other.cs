@@ -17,12 +17,12 @@ public class Level81_other : MonoBehaviour
 
     Vector2 kibritKutusuStartVec = Vector2.zero;
     
-    bool kibirtKutusuHolding, over, isKibritBurning;
+    bool kibritKutusuHolding, over, isKibritBurning;
     /// <summary>
     /// Drag offset in viewport units from where the press began, so the threshold below does not
     /// depend on screen resolution.
     /// </summary>
-    Vector2 kiritKutusuVec => (Vector2)Camera.main.ScreenToViewportPoint(Input.mousePosition) - kibritKutusuStartVec;
+    Vector2 kibritKutusuVec => (Vector2)Camera.main.ScreenToViewportPoint(Input.mousePosition) - kibritKutusuStartVec;
 
     public Dictionary<string,AudioSource> sounds = new Dictionary<string, AudioSource>();
     void PlayOneShotSound(AudioClip sound)
@@ -46,12 +46,12 @@ public class Level81_other : MonoBehaviour
     {
         kibirtKutusu.onPress.AddListener(() =>
         {
-            kibirtKutusuHolding = true;
+            kibritKutusuHolding = true;
             kibritKutusuStartVec = Camera.main.ScreenToViewportPoint(Input.mousePosition);
         });
         kibirtKutusu.onRelease.AddListener(() =>
         {
-            kibirtKutusuHolding = false;
+            kibritKutusuHolding = false;
         });
         
         kibrit.OnTriggerEnter2d.AddListener((coll) =>
@@ -87,10 +87,10 @@ public class Level81_other : MonoBehaviour
     void Update()
     {
         if (over) return;
-        if (kibirtKutusuHolding)
+        if (kibritKutusuHolding)
         {
-            var angle = Mathf.Atan2(kiritKutusuVec.x, kiritKutusuVec.y)* Mathf.Rad2Deg;
-            var magnitude = kiritKutusuVec.magnitude;
+            var angle = Mathf.Atan2(kibritKutusuVec.x, kibritKutusuVec.y)* Mathf.Rad2Deg;
+            var magnitude = kibritKutusuVec.magnitude;
             // Atan2(x, y) measures from straight up, so -45 to -132 degrees is a leftward drag,
             // and 0.07 is 7% of the viewport.
             if (angle < -45 && angle > -132 && magnitude > 0.07f)

@@ -18,8 +18,8 @@ public class Level99 : MonoBehaviour {
     bool isKibritOff;
     int count;
     bool isMum1On;
-    bool ismum2On;
-    bool ismum3On;
+    bool isMum2On;
+    bool isMum3On;
 
     bool over;
 
@@ -80,19 +80,19 @@ public class Level99 : MonoBehaviour {
             if (over) {
                 return;
             }
-            if (coll.CompareTag("Player") && !isKibritOff && !ismum2On) {
+            if (coll.CompareTag("Player") && !isKibritOff && !isMum2On) {
                 isKibritOff = true;
                 kibrit.sprite = kibirOff;
 
                 mum2.GetComponent<Image>().sprite = mumYanan;
                 mum2.GetComponent<DraggableItemV2>().enabled = true;
 
-                ismum2On = true;
+                isMum2On = true;
                 count++;
-            } else if (coll.CompareTag("Enemy") && !ismum2On) {
+            } else if (coll.CompareTag("Enemy") && !isMum2On) {
                 mum2.GetComponent<Image>().sprite = mumYanan;
                 mum2.GetComponent<DraggableItemV2>().enabled = true;
-                ismum2On = true;
+                isMum2On = true;
                 count++;
 
                 if (count == 2) {
@@ -112,19 +112,19 @@ public class Level99 : MonoBehaviour {
             if (over) {
                 return;
             }
-            if (coll.CompareTag("Player") && !isKibritOff && !ismum3On) {
+            if (coll.CompareTag("Player") && !isKibritOff && !isMum3On) {
                 isKibritOff = true;
                 kibrit.sprite = kibirOff;
 
                 mum3.GetComponent<Image>().sprite = mumYanan;
                 mum3.GetComponent<DraggableItemV2>().enabled = true;
 
-                ismum3On = true;
+                isMum3On = true;
                 count++;
-            } else if (coll.CompareTag("Enemy") && !ismum3On) {
+            } else if (coll.CompareTag("Enemy") && !isMum3On) {
                 mum3.GetComponent<Image>().sprite = mumYanan;
                 mum3.GetComponent<DraggableItemV2>().enabled = true;
-                ismum3On = true;
+                isMum3On = true;
                 count++;
 
                 if (count == 2) {
