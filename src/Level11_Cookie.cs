@@ -15,7 +15,7 @@ public class Level11_Cookie : MonoBehaviour
     private void Start()
     {
         rt = GetComponent<RectTransform>();
-        startPos = base.transform.position;
+        startPos = transform.position;
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -24,12 +24,12 @@ public class Level11_Cookie : MonoBehaviour
         {
             // Disabling dragging keeps the cookie on the target once the win icon spawns.
             GetComponent<DraggableItemV2>().enabled = false;
-            Object.Instantiate(correctIcon, lv11.transform.position, Quaternion.identity, lv11.transform).WinOnDestroyed();
+            Instantiate(correctIcon, lv11.transform.position, Quaternion.identity, lv11.transform).WinOnDestroyed();
         }
         else if (collision.CompareTag("Enemy"))
         {
             AudioManager.instance.Play(telSound);
-            base.transform.position = startPos;
+            transform.position = startPos;
             // Ends the current drag so the pointer no longer moves the cookie after the reset.
             GetComponent<DraggableItemV2>().OnPointerUp(null);
         }

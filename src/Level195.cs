@@ -39,8 +39,8 @@ public class Level195 : MonoBehaviour
                     SwipeDown(item);
                 });
 
-                // Slot 3 is also routed to SwipeDown, and left comes from slot 4, as the existing
-                // note lists.
+                // Slot 3 is also routed to SwipeDown, and left comes from slot 4, as the note above
+                // lists.
                 item.swipeOptions[3].onSwiped.AddListener(() =>
                 {
                     SwipeDown(item);
@@ -87,7 +87,7 @@ public class Level195 : MonoBehaviour
 
         // Completing any running move first snaps tiles to their end positions, so a fast second
         // swipe starts from the grid rather than mid-slide.
-        DG.Tweening.DOTween.Kill("move", true);
+        DOTween.Kill("move", true);
 
         // Drawing the moving tile last keeps it above the tile it passes over.
         items[ind].transform.SetAsLastSibling();
@@ -98,10 +98,10 @@ public class Level195 : MonoBehaviour
         {
             // 165 is the grid step in anchored units; SetRelative makes it an offset from the
             // current position.
-            items[targetInd].GetComponent<RectTransform>().DOAnchorPosY(-165 * 1f, 0.25f).SetId("move").SetRelative();
+            items[targetInd].GetComponent<RectTransform>().DOAnchorPosY(-165, 0.25f).SetId("move").SetRelative();
         }
 
-        items[ind].GetComponent<RectTransform>().DOAnchorPosY(165 * 1f, 0.25f).SetId("move").SetRelative();
+        items[ind].GetComponent<RectTransform>().DOAnchorPosY(165, 0.25f).SetId("move").SetRelative();
 
         // The list swap must match the visual swap, or later FindIndex results would point at the
         // wrong cell.
@@ -127,16 +127,16 @@ public class Level195 : MonoBehaviour
             return;
         }
 
-        DG.Tweening.DOTween.Kill("move", true);
+        DOTween.Kill("move", true);
 
         items[ind].transform.SetAsLastSibling();
         int targetInd = ind + 3;
         if (items[targetInd] != null)
         {
-            items[targetInd].GetComponent<RectTransform>().DOAnchorPosY(165 * 1f, 0.25f).SetId("move").SetRelative();
+            items[targetInd].GetComponent<RectTransform>().DOAnchorPosY(165, 0.25f).SetId("move").SetRelative();
         }
 
-        items[ind].GetComponent<RectTransform>().DOAnchorPosY(-165 * 1f, 0.25f).SetId("move").SetRelative();
+        items[ind].GetComponent<RectTransform>().DOAnchorPosY(-165, 0.25f).SetId("move").SetRelative();
 
         SwipeableItem temp = items[ind];
         items[ind] = items[targetInd];
@@ -158,16 +158,16 @@ public class Level195 : MonoBehaviour
             return;
         }
 
-        DG.Tweening.DOTween.Kill("move", true);
+        DOTween.Kill("move", true);
 
         items[ind].transform.SetAsLastSibling();
         int targetInd = ind - 1;
         if (items[targetInd] != null)
         {
-            items[targetInd].GetComponent<RectTransform>().DOAnchorPosX(165 * 1f, 0.25f).SetId("move").SetRelative();
+            items[targetInd].GetComponent<RectTransform>().DOAnchorPosX(165, 0.25f).SetId("move").SetRelative();
         }
 
-        items[ind].GetComponent<RectTransform>().DOAnchorPosX(-165 * 1f, 0.25f).SetId("move").SetRelative();
+        items[ind].GetComponent<RectTransform>().DOAnchorPosX(-165, 0.25f).SetId("move").SetRelative();
 
         SwipeableItem temp = items[ind];
         items[ind] = items[targetInd];
@@ -192,17 +192,17 @@ public class Level195 : MonoBehaviour
             return;
         }
 
-        DG.Tweening.DOTween.Kill("move", true);
+        DOTween.Kill("move", true);
 
         items[ind].transform.SetAsLastSibling();
 
         int targetInd = ind + 1;
         if (items[targetInd] != null)
         {
-            items[targetInd].GetComponent<RectTransform>().DOAnchorPosX(-165 * 1f, 0.25f).SetId("move").SetRelative();
+            items[targetInd].GetComponent<RectTransform>().DOAnchorPosX(-165, 0.25f).SetId("move").SetRelative();
         }
 
-        items[ind].GetComponent<RectTransform>().DOAnchorPosX(165 * 1f, 0.25f).SetId("move").SetRelative();
+        items[ind].GetComponent<RectTransform>().DOAnchorPosX(165, 0.25f).SetId("move").SetRelative();
 
         SwipeableItem temp = items[ind];
         items[ind] = items[targetInd];

@@ -95,7 +95,7 @@ public class Level199 : MonoBehaviour
                             // Copy of i for the completion callback; capturing i itself would see
                             // its final value.
                             int curInd = i;
-                            DG.Tweening.DOTween.Kill(touches[i]);
+                            DOTween.Kill(touches[i]);
 
                             AudioManager.instance.Play(catchSound);
 

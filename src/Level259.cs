@@ -58,7 +58,7 @@ public class Level259 : MonoBehaviour
         if(currentArrow != null)
         {
             // Points the arrow's right axis along the vector from its position to the aim.
-            currentArrow.transform.right = aim.position - (currentArrow.transform.position - Vector3.zero);
+            currentArrow.transform.right = aim.position - currentArrow.transform.position;
         }
     }
 

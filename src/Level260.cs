@@ -94,7 +94,7 @@ public class Level260 : MonoBehaviour
 
     void Lose()
     {
-        var prefab = Instantiate(GameManager.instance.wrongPrefab, transform);
+        Instantiate(GameManager.instance.wrongPrefab, transform);
     }
 
     void Win()

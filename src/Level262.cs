@@ -45,7 +45,7 @@ public class Level262 : MonoBehaviour
             starSwiped.SetActive(true);
             horseSadEye.DOColor(new Color(1, 1, 1, 0), 0.5f).SetEase(Ease.Linear);
             horseHappyEye.DOColor(new Color(1, 1, 1, 1), 0.5f).SetEase(Ease.Linear);
-            princess.DOColor(new Color(1, 1, 1, 1), 0.5f).SetEase(Ease.Linear); ;
+            princess.DOColor(new Color(1, 1, 1, 1), 0.5f).SetEase(Ease.Linear);
             this.WaitAndDo(1.5f, () => Instantiate(GameManager.instance.correctPrefab, transform).WinOnDestroyed());
         });
 

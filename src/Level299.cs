@@ -26,13 +26,13 @@ public class Level299 : MonoBehaviour
 
             int p = 0;
             jumpAudio.Play();
-            rabbit.transform.GetChild(1).GetComponent<RectTransform>().DOAnchorPosY(25f, 0.5f).SetLoops(-1, LoopType.Yoyo).OnStepComplete(new TweenCallback(() =>
+            rabbit.transform.GetChild(1).GetComponent<RectTransform>().DOAnchorPosY(25f, 0.5f).SetLoops(-1, LoopType.Yoyo).OnStepComplete(() =>
             {
                 p++;
                 // Each yoyo loop fires this on the way up and down; playing on even steps gives
                 // one jump sound per full hop.
                 if (p % 2 == 0) jumpAudio.Play();
-            }));
+            });
         });
 
         rabbit.GetComponent<TriggerEmitter>().OnTriggerEnter2d.AddListener(

@@ -37,7 +37,7 @@ public class Level317 : MonoBehaviour
 
                 // The item hit stays marked -1 until it reaches its new slot; the dragger takes its
                 // new slot at once.
-                poses[item.gameObject] = poses[coll.gameObject] = -1;
+                poses[coll.gameObject] = -1;
 
                 poses[item.gameObject] = swapi1;
 

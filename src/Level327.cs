@@ -10,7 +10,7 @@ public class Level327 : LevelBase
     public AudioClip failAudio;
     public AudioClip screamAudio;
     public AnimationCurve curve;
-    public UnityEngine.UI.Button jumpBtn;
+    public Button jumpBtn;
     public ButtonExtended btn1;
     public ButtonExtended btn2;
     public RectTransform girl;

@@ -36,7 +36,7 @@ public class Level366 : LevelBase
                 int dragInd = poses[curItem.gameObject];
                 // Index -1 marks the sliding item as busy until it reaches its new slot, so no second
                 // swap starts mid-swap; the dragged item takes its new slot at once.
-                poses[curItem.gameObject] = poses[coll.gameObject] = -1;
+                poses[coll.gameObject] = -1;
                 poses[curItem.gameObject] = swapInd;
                 swipeAudio.Play();
                 // Only the item under the finger slides to the dragged item's old slot; the

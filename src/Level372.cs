@@ -87,9 +87,9 @@ public class Level372 : LevelBase
         }
     }
 
-    public UnityEngine.UI.Image sand;
+    public Image sand;
 
-    public UnityEngine.Sprite[] sprites;
+    public Sprite[] sprites;
 
     public ButtonExtended sandButton;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Transform = UnityEngine.Transform;
 
 public class Level373 : LevelBase
 {
@@ -44,9 +43,9 @@ public class Level373 : LevelBase
                 int poseC = poses[coll.gameObject];
                 int poseS = poses[item.gameObject];
 
-                // Both items are marked busy; the dragged item takes its new slot at once, and the
-                // other item stays busy until it has animated into its new slot.
-                poses[item.gameObject] = poses[coll.gameObject] = -1;
+                // The dragged item takes its new slot at once, and the other item is marked busy until
+                // it has animated into its new slot.
+                poses[coll.gameObject] = -1;
 
                 poses[item.gameObject] = poseC;
                 

@@ -19,12 +19,12 @@ public class Level40 : MonoBehaviour
             var curItemPos = itemsStartPoses[i];
             
             // The tween id is the item itself, so grabbing an item cancels its return glide.
-            curItem.DragStartedEvent.AddListener((() =>
+            curItem.DragStartedEvent.AddListener(() =>
             {
                 DOTween.Kill(curItem);
-            }));
+            });
 
-            curItem.DragEndedEvent.AddListener((() =>
+            curItem.DragEndedEvent.AddListener(() =>
             {
                 DOTween.Kill(curItem); 
                 
@@ -32,7 +32,7 @@ public class Level40 : MonoBehaviour
                 // time depends on distance. Any earlier glide is killed first to prevent two
                 // competing tweens.
                 curItem.transform.DOMove(curItemPos, 100f).SetSpeedBased().SetId(curItem);
-            }));
+            });
         }
     }
 

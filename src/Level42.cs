@@ -16,7 +16,7 @@ public class Level42 : MonoBehaviour
             var curInd = i;
             sel[i] = -1;
             
-            buttons[i].onClick.AddListener((() =>
+            buttons[i].onClick.AddListener(() =>
             {
                 // Any button click swaps the question to the level's custom1 text.
                 Strings.SetText(question, Strings.cur["custom1_" + GameManager.instance.currentLevelLocal.ToString()]);
@@ -39,10 +39,10 @@ public class Level42 : MonoBehaviour
                 numbers[lastNum].transform.position = buttons[curInd].transform.position;
                 
                 lastNum++;
-            }));
+            });
         }
 
-        submit.onClick.AddListener((() =>
+        submit.onClick.AddListener(() =>
         {
             for (int i = 0; i < numbers.Length; i++)
             {
@@ -74,7 +74,7 @@ public class Level42 : MonoBehaviour
                 lastNum = 0;
             }
             
-        }));
+        });
     }
 
     public Transform[] numbers;

@@ -55,12 +55,12 @@ public class Level43 : MonoBehaviour
 
             b.sprite = broke;
             btn.gameObject.SetActive(true);
-            btn.onClick.AddListener((() =>
+            btn.onClick.AddListener(() =>
             {
                 btn.interactable = false;
                 var x = Instantiate(GameManager.instance.correctPrefab, btn.transform.position, Quaternion.identity, transform);
                 x.WinOnDestroyed();
-            }));
+            });
         }
     }
 	

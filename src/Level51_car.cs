@@ -18,7 +18,7 @@ public class Level51_car : MonoBehaviour {
             // The tween is tagged "car" so a collision can stop it before it reaches the end and
             // wins.
             GetComponent<RectTransform>().DOAnchorPosX(375, 3, false).OnComplete(() => {
-                Instantiate<AutoDestroySelf>(GameManager.instance.correctPrefab, transform.parent.parent, false).WinOnDestroyed();
+                Instantiate(GameManager.instance.correctPrefab, transform.parent.parent, false).WinOnDestroyed();
             }).SetId("car");
         });
     }
@@ -27,7 +27,7 @@ public class Level51_car : MonoBehaviour {
         // Stops the drive so the win callback never runs after a crash.
         DOTween.Kill("car");
         this.WaitAndDo(.5f, () => {
-            Instantiate<AutoDestroySelf>(GameManager.instance.wrongPrefab, transform.parent.position, Quaternion.identity, transform.parent).OnDestroyed(() => {
+            Instantiate(GameManager.instance.wrongPrefab, transform.parent.position, Quaternion.identity, transform.parent).OnDestroyed(() => {
                 // Once the wrong mark is gone, the whole level is rebuilt for another try.
                 Level51.instance.Inst();
             });

@@ -54,7 +54,7 @@ public class Level76 : MonoBehaviour
             }
             else
             {
-                var wrong = Instantiate(GameManager.instance.wrongPrefab, inputField.transform.position, Quaternion.identity, transform);
+                Instantiate(GameManager.instance.wrongPrefab, inputField.transform.position, Quaternion.identity, transform);
             }
         });
 
